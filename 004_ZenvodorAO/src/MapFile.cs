@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+using Zenvodor.AO.Xml;
+using Zenvodor.Utilities;
+using Path = Zenvodor.Utilities.Path;
+
+namespace Zenvodor.AO
+{
+	/// <summary>
+	/// Encapsulates a map file (.dat).
+	/// </summary>
+	public class MapFile : IEquatable<MapFile>
+	{
+		private FileInfo	fileInfo;
+		private string		name;
+		private string		type;
+		private CfgFile 	config;
+		private XmlFile		coordsFile;
+		
+		public MapFile ()
+		{
+		}
+		
+		#region Properties
+		
+		public FileInfo FileInfo
+		{
+			get { return fileInfo; }
+		}
+		
+		public string Name
+		{
+			get { return name; }
+		}
+		
+		public string Type
+		{
+			get { return type; }
+		}
+		
+		public CfgFile Config
+		{
+			get { return config; }
+		}
+		
+		public XmlFile CoordFile
+		{
+			get { return coordsFile; }
+		}
+		
+		public bool IsValid
+		{
+			get
+			{
+				// A map counts as valid only when the config gave both a Name and a Type.
+				if(string.IsNullOrEmpty(name) || string.IsNullOrEmpty(type))
+					return false;
+				
+				return true;
+			}
+		}
+		
+		#endregion
+		
+		public static MapFile Read(FileInfo fileInfo)
+		{
+			if(!fileInfo.Exists)
+				return null;
+			
+			MapFile map = new MapFile();
+			map.fileInfo = fileInfo;
+			
+			map.config = new CfgFile();
+			if(map.config.Read(fileInfo.FullName)) {
+				// The indexer throws KeyNotFoundException if the file has no Name, Type or
+				// CoordsFile line.
+				map.name = map.config.Nodes["Name"];
+				map.type = map.config.Nodes["Type"];
+				
+				if(!string.IsNullOrEmpty(map.config.Nodes["CoordsFile"])) {
+					map.coordsFile = new XmlFile();
+					// The coords path is resolved against the parent of the folder holding the map
+					// file, not the map's own folder.
+					map.coordsFile.Read(Path.Combine(
+						fileInfo.Directory.Parent.FullName,
+						map.config.Nodes["CoordsFile"]));
+				}
+			}
+			
+			return map;
+		}
+		
+		#region System.Object overrides
+		
+		public override string ToString()
+		{
+			return this.name;
+		}
+		
+		#endregion
+		
+		#region IEquatable<MapFile> implementation
+		
+		/// <summary>
+		/// Equality uses the map name only; two files with the same Name are equal.
+		/// </summary>
+		public bool Equals(MapFile other)
+		{
+			if (other == null)
+		      return false;
+			
+			return (this.name == other.name);
+		}
+		#endregion
+		
+		#region IEquatable<MapFile> overrides
+
+		public override int GetHashCode()
+		{
+			// Throws NullReferenceException when name is null, as with a map whose config could
+			// not be read.
+			return this.name.GetHashCode();
+		}
+		
+		public override bool Equals(object obj)
+		{
+			MapFile other = obj as MapFile;
+      		if (other != null)
+      			return Equals(other);
+
+      		// A string matches when it equals the name, or the full file path ignoring case, so a
+      		// list of maps can be searched by either.
+      		string s = obj as string;
+      		if (s != null)
+      			return (this.name.Equals(s) ||
+			     		String.Equals(this.fileInfo.FullName, s, StringComparison.OrdinalIgnoreCase));
+      	
+      		return base.Equals(obj);
+		}
+		
+        public static bool operator==(MapFile md1, MapFile md2)
+        {
+            // ReferenceEquals is used so the operator does not call itself recursively.
+            if (ReferenceEquals(md1, md2))
+        		return true;
+
+		    if (ReferenceEquals(md1, null))
+		        return false;
+
+		    if (ReferenceEquals(md2, null))
+		        return false;
+
+		    return md1.Equals(md2);
+        }
+
+        public static bool operator!=(MapFile md1, MapFile md2)
+        {
+            if (ReferenceEquals(md1, md2))
+        		return false;
+
+		    if (ReferenceEquals(md1, null))
+		        return true;
+
+		    if (ReferenceEquals(md2, null))
+		        return true;
+
+		    return !md1.Equals(md2);
+        }
+        
+		#endregion
+	}
+}

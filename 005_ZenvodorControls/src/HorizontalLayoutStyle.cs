@@ -1,0 +1,12 @@
+namespace Zenvodor.Controls
+{
+	/// <summary>
+	/// Horizontal ordering options.
+	/// </summary>
+	public enum HorizontalLayoutStyle
+	{
+		LeftToRight,
+		RightToLeft,
+		Fill
+	}
+}

@@ -1,0 +1,13 @@
+namespace Zenvodor.Controls
+{
+	/// <summary>
+	/// Arrow directions for tabs.
+	/// </summary>
+	public enum TabArrow
+	{
+		Up,
+		Down,
+		Left,
+		Right
+	}
+}

@@ -1,0 +1,12 @@
+namespace Zenvodor.Controls
+{
+	/// <summary>
+	/// Gradient directions.
+	/// </summary>
+	public enum ToolBoxGradientMode
+	{
+		Diagonal,
+		Horizontal,
+		Vertical
+	}
+}
