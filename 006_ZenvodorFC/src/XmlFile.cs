@@ -9,6 +9,16 @@ public class XmlFile : XmlDocument
 {
 	private string fileName;
 
+	public XmlFile()
+	{
+	}
+
+	/// <summary>Creates the document and loads it like <see cref="Load(string)"/>.</summary>
+	public XmlFile(string fileName)
+	{
+		Load(fileName);
+	}
+
 	public string FileName
 	{
 		get { return fileName; }

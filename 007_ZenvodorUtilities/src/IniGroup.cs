@@ -5,8 +5,26 @@ namespace Zenvodor.Utilities
    /// <summary>
    /// Represents a group in an INI file.
    /// </summary>
-   public class IniGroup : Dictionary<string, string>
+   public class IniGroup : IniSection
    {
+   }
+
+   /// <summary>
+   /// Represents a group (section) in an INI file, as handed to the game modes.
+   /// </summary>
+   public class IniSection : Dictionary<string, string>
+   {
+      /// <summary>
+      /// Sets a value only where the key has none.
+      /// </summary>
+      public void SetDefault(string key, string value)
+      {
+         if (this[key] == null)
+         {
+            this[key] = value;
+         }
+      }
+
       #region Public Properties
 
       /// <summary>

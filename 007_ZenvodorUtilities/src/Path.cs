@@ -33,6 +33,40 @@ namespace Zenvodor.Utilities
       #region Public Methods
 
       /// <summary>
+      /// Joins the given parts into one path; no folder is created.
+      /// </summary>
+      public static string Combine(params string[] paths)
+      {
+         string path = paths[0];
+         for (int i = 1; i < paths.Length; i++)
+         {
+            path = System.IO.Path.Combine(path, paths[i]);
+         }
+         return path;
+      }
+
+      /// <summary>
+      /// Gets the LocalApplicationData folder joined with the company and product names; the
+      /// folder is not created.
+      /// </summary>
+      public static string GetLocalAppDataPath(string company, string product)
+      {
+         return Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), company, product);
+      }
+
+      /// <summary>
+      /// Gets a deterministic name, safe to use as a folder name, for the given path.
+      /// </summary>
+      public static string GetHash(string path)
+      {
+         using (System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create())
+         {
+            byte[] hash = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(path));
+            return BitConverter.ToString(hash).Replace("-", "").ToLowerInvariant();
+         }
+      }
+
+      /// <summary>
       /// Gets the path to a specifed file with the given storage location.
       /// </summary>
       /// <param name="fileName">The name of the file to get the path to.</param>
