@@ -86,11 +86,10 @@ namespace Zenvodor.FC
                                             if (attribute.Value.StartsWith("Scaled", false, CultureInfo.InvariantCulture))
                                             {
                                                 font.Scaled = true;
-                                                // For "Scaled(12)": k = 7, l = 8, so Substring(7, 1)
-                                                // takes only "1" and the last digit before ')' is
-                                                // lost.
+                                                // For "Scaled(12)": k = 7, l = 9, so Substring(7, 2)
+                                                // takes "12".
                                                 int k = attribute.Value.IndexOf('(') + 1;
-                                                int l = attribute.Value.IndexOf(')') - 1;
+                                                int l = attribute.Value.IndexOf(')');
                                                 string s = attribute.Value.Substring(k, l - k).Trim();
                                                 font.Size = Convert.ToInt32(s);
                                             }

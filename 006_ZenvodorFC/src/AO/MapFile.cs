@@ -208,6 +208,7 @@ namespace Zenvodor.FC.AO
 							break;
 						case "File":
 							data = new MapData();
+							data.FileName = nodeVal[1];
 							map.dataFiles.Add(data);
 							break;
 						// Keys before the first File line have no MapData and are ignored.

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
 using Zenvodor.Utilities;
-using Zenvodor.IO;
 
 namespace Zenvodor.FC.AO
 {
