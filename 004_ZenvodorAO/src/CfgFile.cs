@@ -29,10 +29,11 @@ namespace Zenvodor.AO
 			
 			foreach (string line in lines) {
 				// Splits at the first space or '=' only, so "Name=My Map" gives key "Name" and
-				// value "My Map". A line with no separator is skipped.
+				// value "My Map". A line with no separator is skipped; a repeated key keeps its
+				// last value.
 				string[] parts = line.Split(new char[] { ' ', '=' }, 2);
 				if(parts.Length == 2)					
-					nodes.Add(parts[0], parts[1]);
+					nodes[parts[0]] = parts[1];
 			}
 			return true;
 		}

@@ -55,8 +55,13 @@ namespace Zenvodor.AO.Xml
         	else
         		name = "Unknown";
             // The whole element, its children included, is kept as raw markup so WriteXml can emit
-            // it unchanged; this also moves the reader past the element.
-            value = reader.ReadOuterXml();
+            // it unchanged. It is read through a subtree reader, which leaves the reader on the
+            // element's end as the callers' loops expect (ReadOuterXml alone moves past it).
+            using (XmlReader subtree = reader.ReadSubtree())
+            {
+                subtree.Read();
+                value = subtree.ReadOuterXml();
+            }
         }
         
         public void WriteXml(XmlWriter writer)
