@@ -92,4 +92,8 @@ namespace Zenvodor.Controls {
             get { return mForeColor; }
         }
     }
+
+    public delegate void MeasureButtonEventHandler(object sender, MeasureButtonEventArgs e);
+
+    public delegate void DrawButtonEventHandler(object sender, DrawButtonEventArgs e);
 }

@@ -15,8 +15,6 @@ using Zenvodor.Controls.Design;
 
 namespace Zenvodor.Controls
 {
-	public enum LabelPosition { LabelBeforeSlider, SliderBeforeLabel, Disabled }
-
 	/// <summary>
 	/// Provides an advanced trackbar control
 	/// </summary>

@@ -18,10 +18,8 @@ namespace Zenvodor.Controls.Design
 		{
 			base.OnPaintAdornments (pe);
 			BorderStyle border = (BorderStyle)DesignerExtras.GetProperty(this.Component, "BorderStyle");
-			ToolBoxRenderingMode mode = (ToolBoxRenderingMode)DesignerExtras.GetProperty(this.Component, "RenderingMode");
-			// The outline is drawn only when the control has no border of its own and is not in
-			// System rendering mode.
-			if (border == BorderStyle.None && mode != ToolBoxRenderingMode.System)
+			// The outline is drawn only when the control has no border of its own.
+			if (border == BorderStyle.None)
 			{
 				Graphics gr = pe.Graphics;
 				using (Pen pen = new Pen(Color.Gray, 1))
