@@ -34,7 +34,7 @@ public class Prefs
 		string file = string.Empty;
 		// Matches "Prefs.xml" or "Prefs_" plus one digit, in any case. When several match, the
 		// last one listed wins; none gives an empty string.
-		Regex regex = new Regex(@"Prefs(\_\d{1})?\.xml$", RegexOptions.IgnoreCase);
+		Regex regex = new Regex(@"Prefs(_\d{1})?\.xml$", RegexOptions.IgnoreCase);
 		// Throws if the Prefs folder does not exist, so IsValid and Read throw rather than return
 		// false or empty.
 		foreach (string src in Directory.GetFiles(GetPath()))
