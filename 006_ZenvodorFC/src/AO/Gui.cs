@@ -252,8 +252,7 @@ namespace Zenvodor.FC.AO
 				}
 			}
 
-			// The result is false even after a successful copy.
-			return false;
+			return true;
 		}
 		/// <summary>
 		/// Recursive copy: files at this level first, then each subfolder is created and filled in
