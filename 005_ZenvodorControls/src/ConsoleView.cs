@@ -44,7 +44,7 @@ namespace Zenvodor.Controls
 			{
 				this.view = view;
 				// A multiline text box breaks lines at CR LF.
-				CoreNewLine = "\r\n".ToCharArray();
+				NewLine = "\r\n";
 			}
 
 			public override Encoding Encoding
