@@ -35,14 +35,11 @@ namespace FCGame
 
         public void Load(XmlFile file)
         {
-            if (!file.Exists && DefaultFileName != null)
-            {
-                // Only the content comes from the default; the file name stays, so a save writes
-                // the file itself.
-                string fileName = file.FileName;
-                file.Load(DefaultFileName);
-                file.FileName = fileName;
-            }
+            // The file is read again, as it is now on disk. Where it does not exist yet only the
+            // content comes from the default; the file name stays, so a save writes the file itself.
+            string fileName = file.FileName;
+            file.Load(file.Exists ? fileName : DefaultFileName);
+            file.FileName = fileName;
             mDocument = file;
 
             RaiseListChangedEvents = false;

@@ -161,7 +161,7 @@ namespace FCGame.AoC
         public bool Browse()
         {
             string path = mSettings.GamePath;
-            if (!GamePath.Confirm(ref path))
+            if (!GamePath.Browse(ref path))
                 return false;
             mSettings.GamePath = path;
             return true;

@@ -73,7 +73,7 @@ namespace FCGame.Tests
         [Fact]
         public void ProgramFindsTheGameModesBesideIt()
         {
-            Assert.Contains("Anarchy Online", Program.FindGameModes(AppDomain.CurrentDomain.BaseDirectory).Select(m => m.Name));
+            Assert.Equal(new[] { "Age of Conan", "Anarchy Online" }, Program.FindGameModes(AppDomain.CurrentDomain.BaseDirectory).Select(m => m.Name).OrderBy(n => n));
         }
 
         [Fact]
@@ -160,6 +160,49 @@ namespace FCGame.Tests
             IniDocument read = new IniDocument(settings.FileName) { Location = FileLocation.Absolute };
             read.Read();
             Assert.Equal(path, read.Groups["AO"]["GamePath"]);
+        }
+
+        [Fact]
+        public void AgeOfConanFillsTheUsersColoursFromTheDefaultAndSavesSplitColours()
+        {
+            string path = CopyStub("AgeOfConan");
+            IGameMode mode = Mode("AoC");
+            Assert.True(mode.Initialize(Settings(path)));
+            Assert.Equal(6, mode.Categories.Items.Count);
+            Assert.True(mode.SupportsSplitColors);
+            string user = Path.Combine(path, "Data", "Gui", "Customized", "TextColors.xml");
+            Assert.Equal(user, mode.XmlFile.FileName);
+            Assert.NotNull(mode.Colors["ctch_clan_text"]);
+
+            mode.Colors["ctch_clan_name"].Color = System.Drawing.Color.Red;
+            mode.Colors["ctch_clan_text"].Color = System.Drawing.Color.Blue;
+            mode.Colors.Save(mode.XmlFile.FileName);
+            Assert.Equal("0x00FF0000", ColorOf(user, "ctch_clan_name"));
+            Assert.Equal("0x000000FF", ColorOf(user, "ctch_clan_text"));
+        }
+
+        [Fact]
+        public void AgeOfConanCarriesTheUsersColoursOntoANewDefaultRevision()
+        {
+            string path = CopyStub("AgeOfConan");
+            IGameMode mode = Mode("AoC");
+            Assert.True(mode.Initialize(Settings(path)));
+            mode.Colors["ctch_clan_name"].Color = System.Drawing.Color.Red;
+            mode.Colors.Save(mode.XmlFile.FileName);
+            mode.Cleanup();
+            ((IDisposable)mode).Dispose();
+
+            string defaults = Path.Combine(path, "Data", "Gui", "Default", "TextColors.xml");
+            string text = File.ReadAllText(defaults);
+            File.WriteAllText(defaults, text.Replace("$Change: 100 $", "$Change: 101 $").Replace("</root>", "<HTMLColor name=\"ctch_new\" color=\"0x00ABCDEF\" /></root>"));
+            Assert.True(mode.Initialize(Settings(path)));
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), mode.Colors["ctch_clan_name"].Color.ToArgb());
+            Assert.Equal("0x00ABCDEF", mode.Colors["ctch_new"].ColorName);
+            Assert.Contains("$Change: 101 $", File.ReadAllText(mode.XmlFile.FileName));
+            mode.Cleanup();
+
+            File.WriteAllText(defaults, text.Replace("$Change: 100 $", ""));
+            Assert.False(mode.Initialize(Settings(path)));
         }
     }
 }
