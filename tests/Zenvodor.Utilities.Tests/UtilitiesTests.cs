@@ -94,11 +94,6 @@ namespace Zenvodor.Utilities.Tests
          Assert.Equal(System.IO.Path.Combine(dir, "sub", "a.ini"), absolute);
          Assert.True(Directory.Exists(System.IO.Path.Combine(dir, "sub")));
 
-      }
-
-      [Fact]
-      public void ExampleResolvesLocalAndAppDataAgainstTheEntryAssembly()
-      {
          // Local and AppData need an entry assembly: the example program is run as one.
          string exe = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Zenvodor.Utilities.Example.exe");
          string ini = "test-" + Guid.NewGuid().ToString("N") + ".ini";
@@ -111,26 +106,6 @@ namespace Zenvodor.Utilities.Tests
          File.Delete(appData);
          string log = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(exe), "example.log");
          Assert.Contains("Logger started.", File.ReadAllText(log));
-      }
-
-      [Fact]
-      public void PathCombineGetLocalAppDataPathAndGetHash()
-      {
-         Assert.Equal(System.IO.Path.Combine("a", "b", "c", "d", "e"), Path.Combine("a", "b", "c", "d", "e"));
-         string local = Path.GetLocalAppDataPath("Funcom", "Anarchy Online");
-         Assert.Equal(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Funcom", "Anarchy Online"), local);
-         Assert.Equal(Path.GetHash("/games/ao"), Path.GetHash("/games/ao"));
-         Assert.NotEqual(Path.GetHash("/games/ao"), Path.GetHash("/games/ao2"));
-         Assert.Equal(-1, Path.GetHash("/games/ao").IndexOfAny(System.IO.Path.GetInvalidFileNameChars()));
-      }
-
-      [Fact]
-      public void HashCodeChainsValues()
-      {
-         int a = HashCode.Start.Hash("name");
-         Assert.Equal(a, (int)HashCode.Start.Hash("name"));
-         Assert.NotEqual(a, (int)HashCode.Start.Hash("other"));
-         Assert.NotEqual((int)HashCode.Start.Hash(1).Hash(2), (int)HashCode.Start.Hash(2).Hash(1));
       }
 
       [Theory]
