@@ -105,7 +105,8 @@ namespace FCGame.AoC
         }
 
         /// <summary>
-        /// Returns the number in a "$Change: N $" tag, or -1 if the file is missing or has no tag.
+        /// Returns the number in a "$Change: N $" tag, or -1 if the file is missing or has no tag
+        /// with a number (an unexpanded "$Change$").
         /// Example: "$Change: 123 $" gives Substring(8, 4) = " 123", which trims to 123.
         /// </summary>
         private int ReadRevision(string fileName)
@@ -121,7 +122,7 @@ namespace FCGame.AoC
                 file.Read(buffer, 0, buffer.Length);
                 string txt = new string(buffer);
                 System.Text.RegularExpressions.Match m = rx.Match(txt);
-                if (m.Success)
+                if (m.Success && m.Groups[1].Success)
                 {
                     return Convert.ToInt32(
                         m.Value.Substring(8, m.Value.Length - 10).Trim()

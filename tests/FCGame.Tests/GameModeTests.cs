@@ -203,6 +203,9 @@ namespace FCGame.Tests
 
             File.WriteAllText(defaults, text.Replace("$Change: 100 $", ""));
             Assert.False(mode.Initialize(Settings(path)));
+            // An unexpanded tag has no number either.
+            File.WriteAllText(defaults, text.Replace("$Change: 100 $", "$Change$"));
+            Assert.False(mode.Initialize(Settings(path)));
         }
     }
 }
