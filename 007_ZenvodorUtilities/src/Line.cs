@@ -152,28 +152,32 @@ namespace Zenvodor.Utilities
                end = new Point(start.X + ClientRectangle.Width, start.Y);
                // The pen colour named bottomColor is drawn first, in the upper or left position,
                // and topColor goes one pixel below or right of it.
-               e.Graphics.DrawLine(new Pen(bottomColor), start, end);
+               using (Pen pen = new Pen(bottomColor))
+                  e.Graphics.DrawLine(pen, start, end);
 
                if (topColor != Color.Empty)
                {
                   // Bottom Line
                   start.Offset(0, 1);
                   end.Offset(0, 1);
-                  e.Graphics.DrawLine(new Pen(topColor), start, end);
+                  using (Pen pen = new Pen(topColor))
+                     e.Graphics.DrawLine(pen, start, end);
                }
                break;
             case Orientation.Vertical:
                // Left line
                start = new Point(ClientRectangle.X + ClientRectangle.Width / 2 - 1, ClientRectangle.Y);
                end = new Point(start.X, start.Y + ClientRectangle.Height);
-               e.Graphics.DrawLine(new Pen(bottomColor), start, end);
+               using (Pen pen = new Pen(bottomColor))
+                  e.Graphics.DrawLine(pen, start, end);
 
                if (topColor != Color.Empty)
                {
                   // Right Line
                   start.Offset(1, 0);
                   end.Offset(1, 0);
-                  e.Graphics.DrawLine(new Pen(topColor), start, end);
+                  using (Pen pen = new Pen(topColor))
+                     e.Graphics.DrawLine(pen, start, end);
                }
                break;
             default:
