@@ -10,7 +10,7 @@ namespace Zenvodor.AO
 	public class BinFile
 	{
 		private string fileName;
-		private FileStream stream;
+		private Stream stream;
 		
 		public BinFile()
 		{
@@ -27,8 +27,8 @@ namespace Zenvodor.AO
 		{
 			if(File.Exists(fileName)) {
 				this.fileName = fileName;
-				// The stream is never closed here and stays open for the life of the object.
-				stream = File.OpenRead(fileName);
+				// The whole file is read at once, so no handle stays open on it.
+				stream = new MemoryStream(File.ReadAllBytes(fileName));
 				return true;
 			}
 			return false;

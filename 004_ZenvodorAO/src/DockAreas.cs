@@ -44,9 +44,10 @@ namespace Zenvodor.AO
             foreach (FileInfo fileInfo in fileInfos)
             {
                 DockArea dockArea = new DockArea(fileInfo.FullName);
-                // Items is keyed by the dock_name found in the file. A duplicate name throws from
-                // Add, and so does a file without dock_name, because the key is then null. Entries
-                // added before the throw stay in Items.
+                // Items is keyed by the dock_name found in the file. A file without dock_name, or
+                // with a name already read, is skipped and not counted.
+                if (dockArea.Name == null || this.items.ContainsKey(dockArea.Name))
+                    continue;
                 this.items.Add(dockArea.Name, dockArea);
                 if (dockArea.IsOld)
                     this.oldAreas++;

@@ -140,7 +140,9 @@ namespace Zenvodor.AO
                 {
                     this.files = new List<MapFile>();
                     // The list is built once and cached. Files that MapFile does not accept as
-                    // valid are left out.
+                    // valid are left out; without a map folder the list stays empty.
+                    if (this.dirInfo == null || !this.dirInfo.Exists)
+                        return this.files;
                     foreach (FileInfo child in this.dirInfo.GetFiles("*.txt"))
                     {
                         MapFile file = MapFile.Read(child);

@@ -72,12 +72,12 @@ namespace Zenvodor.AO
 			
 			map.config = new CfgFile();
 			if(map.config.Read(fileInfo.FullName)) {
-				// The indexer throws KeyNotFoundException if the file has no Name, Type or
-				// CoordsFile line.
-				map.name = map.config.Nodes["Name"];
-				map.type = map.config.Nodes["Type"];
+				// A missing Name or Type line leaves it null, so the map is not valid; a missing
+				// CoordsFile line leaves CoordFile null.
+				map.config.Nodes.TryGetValue("Name", out map.name);
+				map.config.Nodes.TryGetValue("Type", out map.type);
 				
-				if(!string.IsNullOrEmpty(map.config.Nodes["CoordsFile"])) {
+				if(map.config.Nodes.ContainsKey("CoordsFile") && !string.IsNullOrEmpty(map.config.Nodes["CoordsFile"])) {
 					map.coordsFile = new XmlFile();
 					// The coords path is resolved against the parent of the folder holding the map
 					// file, not the map's own folder.
@@ -117,9 +117,8 @@ namespace Zenvodor.AO
 
 		public override int GetHashCode()
 		{
-			// Throws NullReferenceException when name is null, as with a map whose config could
-			// not be read.
-			return this.name.GetHashCode();
+			// A null name, as with a map whose config gave no Name, hashes to 0.
+			return this.name == null ? 0 : this.name.GetHashCode();
 		}
 		
 		public override bool Equals(object obj)
@@ -132,7 +131,7 @@ namespace Zenvodor.AO
       		// list of maps can be searched by either.
       		string s = obj as string;
       		if (s != null)
-      			return (this.name.Equals(s) ||
+      			return (String.Equals(this.name, s) ||
 			     		String.Equals(this.fileInfo.FullName, s, StringComparison.OrdinalIgnoreCase));
       	
       		return base.Equals(obj);

@@ -21,8 +21,8 @@ namespace Zenvodor.AO
 			XmlFile prefs = new XmlFile();
 			string fileName = Path.Combine(path, "Prefs", "Prefs.xml");
 			
-			// When the file is missing, the defaults from Gui.Default stand in, but FileInfo
-			// points at the expected path so a later Write creates the file there.
+			// When the file is missing or not well-formed, the defaults from Gui.Default stand in,
+			// but FileInfo points at the expected path so a later Write writes the file there.
 			if(!prefs.Read(fileName)) {
 				prefs = Gui.Default(path).MainPrefs;
 				prefs.FileInfo = new FileInfo(fileName);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -100,6 +101,18 @@ namespace Zenvodor.AO.Tests
       }
 
       [Fact]
+      public void DockAreasSkipRepeatedOrMissingDockName()
+      {
+         string area = "<Archive code=\"0\"><String name=\"dock_name\" value=\"&quot;DockArea0&quot;\" /></Archive>";
+         WriteFile("DockArea0.xml", area);
+         WriteFile("DockArea0.xml.bak", area);
+         WriteFile("DockArea1.xml", "<Archive code=\"0\" />");
+         DockAreas areas = new DockAreas();
+         areas.Read(dir);
+         Assert.Equal(new[] { "DockArea0" }, areas.Items.Keys);
+      }
+
+      [Fact]
       public void GuiReadsNameAndWritesSkinFile()
       {
          CopyStub();
@@ -129,6 +142,17 @@ namespace Zenvodor.AO.Tests
          Assert.NotNull(rubiKa.CoordFile.Root);
          Assert.Equal("cd_image/textures/PlanetMap/Default/RubiKa.txt", map.RubiKa);
          Assert.Equal("cd_image/textures/PlanetMap/Default/Shadowlands.txt", map.Shadowlands);
+         Assert.Empty(new Map(stub, "Missing").Files);
+      }
+
+      [Fact]
+      public void MapFileReadsConfigWithoutCoordsFileOrName()
+      {
+         MapFile map = MapFile.Read(new FileInfo(WriteFile("Map.txt", "Name My Map\nType Rubi-Ka")));
+         Assert.True(map.IsValid);
+         Assert.Null(map.CoordFile);
+         MapFile unnamed = MapFile.Read(new FileInfo(WriteFile("Other.txt", "File a.jpg")));
+         Assert.Contains(unnamed, new HashSet<MapFile> { unnamed });
       }
 
       [Fact]
@@ -138,6 +162,27 @@ namespace Zenvodor.AO.Tests
          file.Read(WriteFile("Prefs.xml", "<Root><Array name=\"A\"><String value=\"x\" /></Array><Value name=\"GUIName\" value=\"&quot;Mine&quot;\" /></Root>"));
          Assert.Equal("Mine", new Gui(file).Name);
          Assert.Equal("<Array name=\"A\"><String value=\"x\" /></Array>", file.Root.GetElement("A").Value);
+      }
+
+      [Fact]
+      public void XmlFileReadFailsOnMalformedXmlAndWriteKeepsFile()
+      {
+         string text = "<Root><Value name=\"A\" value=\"1\" />";
+         string file = WriteFile("Bad.xml", text);
+         XmlFile xml = new XmlFile();
+         Assert.False(xml.Read(file));
+         Assert.False(xml.Write());
+         Assert.Equal(text, File.ReadAllText(file));
+      }
+
+      [Fact]
+      public void IgnoreListReadLeavesFileFree()
+      {
+         WriteFile("IgnoreList.bin", "\0\0\0\0");
+         new IgnoreList().Read(dir);
+         using (File.Open(System.IO.Path.Combine(dir, "IgnoreList.bin"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+         {
+         }
       }
 
       [Fact]

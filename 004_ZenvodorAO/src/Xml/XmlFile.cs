@@ -34,6 +34,7 @@ namespace Zenvodor.AO.Xml
 				return false;
 
 			fileInfo = new FileInfo(fileName);
+			root = null;
 			
 			XmlReader reader = null;
 			try {
@@ -57,6 +58,7 @@ namespace Zenvodor.AO.Xml
 					}
 				}
 			} catch (XmlException) {
+				return false;
 			} finally {
 				if(reader != null)
 					reader.Close();
@@ -76,6 +78,12 @@ namespace Zenvodor.AO.Xml
 				Log.Error("[XmlFile.Write] No filename specified!");
 				return false;
 			}
+
+			// Nothing was read, so the file is left as it is.
+			if(root == null) {
+				Log.Error("[XmlFile.Write] No root to write!");
+				return false;
+			}
 			
 			XmlWriter writer = null;
 			try {
@@ -85,7 +93,6 @@ namespace Zenvodor.AO.Xml
 				settings.OmitXmlDeclaration = true;
 				writer = XmlWriter.Create(fileName, settings);
 				
-				// Throws NullReferenceException when nothing was read, since root is then null.
 				root.WriteXml(writer);
 			} catch (XmlException) {
 			} finally {
