@@ -39,9 +39,9 @@ namespace Zenvodor.FC
 			foreach (string s in lines)
 			{
 				string[] node = s.Split(new char[] { ' ', '=' }, 2);
-				// Lines without a separator are skipped.
+				// Lines without a separator are skipped; a repeated key keeps its last value.
 				if (node.Length == 2)
-					nodes.Add(node[0], node[1]);
+					nodes[node[0]] = node[1];
 			}
 			return true;
 		}

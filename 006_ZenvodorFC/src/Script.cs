@@ -42,9 +42,9 @@ public class Script : IEquatable<Script>, IComparable<Script>
 	/// <summary>Creates a script.</summary>
 	public void Create()
 	{
-		// FileInfo.Create returns an open stream that is not disposed here, so the file stays open
-		// until it is collected.
-		file.Create();
+		// FileInfo.Create returns an open stream; it is closed at once, so the empty file is free
+		// to read and write.
+		file.Create().Close();
 	}
 
 	/// <summary>Lists all scripts.</summary>
@@ -111,9 +111,8 @@ public class Script : IEquatable<Script>, IComparable<Script>
 	/// <summary>Reads a script file with content.</summary>
 	public void ReadContent()
 	{
-		// This resets the line list to empty, so a Save after ReadContent alone writes an empty
-		// file.
-		lines = new List<string>();
+		// This drops the line list, so Lines reads the file again.
+		lines = null;
 		using (StreamReader reader = new StreamReader(file.FullName))
 		{
 			content = reader.ReadToEnd();
@@ -122,8 +121,9 @@ public class Script : IEquatable<Script>, IComparable<Script>
 
 	public void Save()
 	{
-		// Overwrites the file with the current lines; Lines must have been read or set before,
-		// since a null list throws here.
+		// Overwrites the file with the current lines; where they were not read yet, they are read
+		// from the file first, before it is emptied for writing.
+		if (lines == null) ReadLines();
 		using (StreamWriter writer = new StreamWriter(file.FullName, false))
 		{
 			foreach (string line in lines) writer.WriteLine(line);

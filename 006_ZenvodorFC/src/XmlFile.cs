@@ -52,7 +52,9 @@ public class XmlFile : XmlDocument
 				XmlResolver = null;
 				base.Load(fileName);
 			}
-			catch (Exception)
+			// Only an I/O error is passed over; malformed XML throws an XmlException, so the caller
+			// does not go on with an empty document and save it over the file.
+			catch (IOException)
 			{
 			}
 		}

@@ -109,9 +109,16 @@ namespace Zenvodor.FC.Tests
       {
          Assert.Equal("/wave", ScriptFile.List(ao).Single().Lines[2]);
          Script script = Script.List(ao).Single();
+         // Reading the content first neither empties the lines nor the saved file.
+         Assert.EndsWith("/wave\n", script.Content);
+         script.Save();
          script.Lines.RemoveAt(0);
          script.Save();
          Assert.Equal(new[] { "/s Hello everyone!", "/wave" }, File.ReadAllLines(System.IO.Path.Combine(ao, "scripts", "greet")));
+         // A created script is closed at once, so it can be read.
+         Script created = new Script(new FileInfo(System.IO.Path.Combine(ao, "scripts", "created")));
+         created.Create();
+         Assert.Empty(created.Lines);
 
          ScriptFile added = new AO.Script(dir, "added") { Content = "/s new" };
          added.Save();
@@ -154,6 +161,13 @@ namespace Zenvodor.FC.Tests
          // On an autosubscribe tab the lists name the excluded channels.
          tabs[1].ToggleChannel("Trade", "12", true);
          Assert.Empty(tabs[1].ChannelIDs);
+         // A tab without channel entries gets both lists in its XML.
+         System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+         document.LoadXml("<Archive name=\"tab\"><String name=\"name\" value=\"New\" /></Archive>");
+         new TSW.ChatTab(document.DocumentElement).AddChannel("Local", "1");
+         TSW.ChatTab added = new TSW.ChatTab(document.DocumentElement);
+         Assert.Equal(new[] { "Local" }, added.ChannelNames);
+         Assert.Equal(new[] { "1" }, added.ChannelIDs);
       }
 
       [Fact]
@@ -189,6 +203,9 @@ namespace Zenvodor.FC.Tests
          Assert.Equal(Color.FromArgb(0x40, 0xC0, 0x60), TextColors.Map["ChatGroup"]);
          Assert.False(TextColors.Load(new XmlFile(System.IO.Path.Combine(dir, "missing.xml"))));
          Assert.Empty(TextColors.Map);
+         // A malformed file is not loaded as an empty document.
+         File.WriteAllText(System.IO.Path.Combine(dir, "malformed.xml"), "<Root><HTMLColor name=\"ChatTell\"");
+         Assert.Throws<System.Xml.XmlException>(() => new XmlFile(System.IO.Path.Combine(dir, "malformed.xml")));
       }
 
       [Fact]
@@ -201,6 +218,10 @@ namespace Zenvodor.FC.Tests
          cfg.Nodes["Server"] = "5";
          cfg.Write(file);
          Assert.Equal(new[] { "Name Stubchar", "Server 5" }, File.ReadAllLines(file));
+         // A repeated key, or a second Read, keeps the last value.
+         File.AppendAllText(file, "Server=6\n");
+         Assert.True(cfg.Read(file));
+         Assert.Equal("6", cfg.Nodes["Server"]);
          Assert.False(new CfgFile().Read(System.IO.Path.Combine(dir, "missing.cfg")));
       }
    }

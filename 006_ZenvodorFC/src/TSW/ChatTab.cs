@@ -170,15 +170,17 @@ public class ChatTab : IEquatable<ChatTab>, IComparable<ChatTab>
 	}
 
 	/// <summary>
-	/// Rewrites the XML for both lists from the in-memory lists. Needs both channel nodes found by
-	/// Parse; a tab that had no channels leaves them null and this throws.
+	/// Rewrites the XML for both lists from the in-memory lists. A list whose node Parse did not
+	/// find gets a new Array at the end of the tab.
 	/// </summary>
 	private void UpdateChannels()
 	{
 		XmlNode prev;
 		XmlAttribute attr;
 		// update channel names
-		if (channelNamesNode.Name == "String")
+		if (channelNamesNode == null)
+			channelNamesNode = Node.AppendChild(Node.OwnerDocument.CreateElement("Array"));
+		else if (channelNamesNode.Name == "String")
 		{
 			// A lone String node cannot hold several values, so it is replaced by an Array at the
 			// same position, after its previous sibling.
@@ -203,7 +205,9 @@ public class ChatTab : IEquatable<ChatTab>, IComparable<ChatTab>
 		}
 
 		// update channel IDs
-		if (channelIDsNode.Name == "Int64")
+		if (channelIDsNode == null)
+			channelIDsNode = Node.AppendChild(Node.OwnerDocument.CreateElement("Array"));
+		else if (channelIDsNode.Name == "Int64")
 		{
 			prev = channelIDsNode.PreviousSibling;
 			Node.RemoveChild(channelIDsNode);
