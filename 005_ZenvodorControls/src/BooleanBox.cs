@@ -356,7 +356,7 @@ namespace Zenvodor.Controls
 			if (trueButton.Bounds.Contains(e.Location))
 			{
 				SetHot(true, false);
-				if (!leftButtonDown)
+				if (!leftButtonDown && e.Button == MouseButtons.Left)
 				{
 					leftButtonDown = true;
 					// Capture keeps MouseUp coming even when the button is released outside the
@@ -367,7 +367,7 @@ namespace Zenvodor.Controls
 			else if (falseButton.Bounds.Contains(e.Location))
 			{
 				SetHot(false, true);
-				if (!leftButtonDown)
+				if (!leftButtonDown && e.Button == MouseButtons.Left)
 				{
 					leftButtonDown = true;
 					Capture = true;
@@ -383,8 +383,10 @@ namespace Zenvodor.Controls
 		{
 			base.OnMouseUp(e);
 
-			// The mouse button is not checked here: this event also arrives when
-			// a context menu disappears, without a matching MouseDown.
+			// Only a release after a left press counts: this event also arrives when a context
+			// menu disappears, without a matching MouseDown.
+			if (!leftButtonDown)
+				return;
 			leftButtonDown = false;
 			Capture = false;
 			// The value changes only if the release happens over the button that is still hot.

@@ -277,7 +277,8 @@ namespace Zenvodor.Controls
             mContentRect = Rectangle.Empty;
             // Recompute the hit area before repainting, so mouse handlers see the new bounds even
             // before the paint runs.
-            GetContentRect(CreateGraphics());
+            using (Graphics g = CreateGraphics())
+                GetContentRect(g);
 
             base.Refresh();
         }
@@ -302,8 +303,9 @@ namespace Zenvodor.Controls
         // still not triggered a 'click' event until mouse up.
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            // Presses outside the content are ignored, so clicking the line part never toggles.
-            if (mContentRect.Contains(e.Location))
+            // Presses outside the content, or with another button, are ignored, so clicking the
+            // line part never toggles.
+            if (e.Button == MouseButtons.Left && mContentRect.Contains(e.Location))
             {
                 mMouseDown = true;
                 Invalidate();

@@ -53,8 +53,8 @@ namespace Zenvodor.Controls
 				case HorizontalLayoutStyle.RightToLeft:
 					LayoutRightToLeft(parent);
 					break;
-				// Fill changes no child, and Width keeps its value from the last layout.
 				case HorizontalLayoutStyle.Fill:
+					LayoutFill(parent);
 					break;
 				default :
 					// Any value outside the enum, for example an integer cast, fails here.
@@ -127,7 +127,7 @@ namespace Zenvodor.Controls
 			}
 			// Width is the span taken from the right edge back to the last placed control, plus
 			// the left margin.
-			width = r.Width - (pos.X + parent.Margin.Left);
+			width = r.Width - (pos.X - parent.Margin.Left);
 		}
 
 

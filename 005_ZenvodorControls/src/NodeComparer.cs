@@ -56,7 +56,7 @@ namespace Zenvodor.Controls
                 return result;
 
             // Tie-break fields are counted from x. When y runs out first, x sorts after y in
-            // either order. When x runs out first with all fields equal, the result is 0.
+            // either order. When x runs out first with all fields equal, x sorts before y.
             for (int i = 0; i < x.Fields; ++i)
             {
                 //
@@ -78,6 +78,7 @@ namespace Zenvodor.Controls
             }
 
             // Return comparison result.
+            if (result == 0 && x.Fields < y.Fields) return -1;
             return result;
         }
     }

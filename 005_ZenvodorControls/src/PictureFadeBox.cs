@@ -73,7 +73,9 @@ namespace Zenvodor.Controls
 		private void OnSelectTimerTick(object sender, EventArgs e)
 		{
 			SelectImage();
-			mSelectTimer.Stop();
+			// A fade starts the timer again at its end; a pick without a fade keeps it running.
+			if (mFadeTimer.Enabled)
+				mSelectTimer.Stop();
 		}
 
 		public void SelectImage()
@@ -170,6 +172,7 @@ namespace Zenvodor.Controls
 						0, 0, image.Width, image.Height,
 						GraphicsUnit.Pixel,
 						imageAttributesIaatr);
+			imageAttributesIaatr.Dispose();
 		}
 
 		protected override void Dispose(bool disposing)

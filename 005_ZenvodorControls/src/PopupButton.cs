@@ -64,5 +64,13 @@ namespace Zenvodor.Controls
             else
                 popup.Close();
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            // The popup is owned by the button, so it goes with it.
+            if (disposing)
+                popup.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

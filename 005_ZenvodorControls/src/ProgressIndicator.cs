@@ -197,11 +197,11 @@ namespace Zenvodor.Controls
 
             for (int i = 1; i <= circles; i++)
             {
-                // Circle i gets alpha 255*i/visibleCircles. Circles past VisibleCircles go over
-                // 255 and are drawn fully transparent. Example: 8 circles with 4 visible give 63,
-                // 127, 191, 255, then 0 for the rest.
+                // Circle i gets alpha 255*i/visibleCircles. Circles past VisibleCircles (all of them
+                // when it is 0) are drawn fully transparent. Example: 8 circles with 4 visible give
+                // 63, 127, 191, 255, then 0 for the rest.
                 int alpha = ((int)(255.0f * (i / (float)visibleCircles)));
-                if (alpha > 255)
+                if (i > visibleCircles)
                     alpha = 0;
                 // While stopped, every circle is drawn at the same low alpha, so the ring shows
                 // without a trailing tail.

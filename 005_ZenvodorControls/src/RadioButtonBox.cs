@@ -41,7 +41,7 @@ namespace Zenvodor.Controls
 
             /// <summary>
             /// Union of glyph and text: left edge of the glyph, top of whichever starts higher,
-            /// width as the sum of both widths.
+            /// width as the sum of both widths and the padding between them.
             /// </summary>
             public Rectangle Bounds
             {
@@ -52,7 +52,7 @@ namespace Zenvodor.Controls
                     rect.X      = mButtonRect.X;
                     rect.Y      = Math.Min(mButtonRect.Top, mTextRect.Top);
                     rect.Height = Math.Max(mButtonRect.Height, mTextRect.Height);
-                    rect.Width  = mButtonRect.Width + mTextRect.Width;
+                    rect.Width  = mButtonRect.Width + TextPadding + mTextRect.Width;
 
                     return rect;
                 }
@@ -336,6 +336,8 @@ namespace Zenvodor.Controls
                 this.InnerList.Clear();
                 // Writes the field directly so clearing raises no selection events.
                 this.mOwner.mSelectedIndex = -1;
+
+                this.mOwner.Refresh();
             }
 
             public bool Contains(object item)
@@ -390,6 +392,11 @@ namespace Zenvodor.Controls
                 else 
                 {
                     this.InnerList.Insert(index, item);
+
+                    // Keeps the same item selected when the new one goes before it.
+                    if (index <= this.mOwner.SelectedIndex)
+                        this.mOwner.SelectedIndex++;
+
                     this.mOwner.Refresh();
                 }
             }
@@ -406,8 +413,9 @@ namespace Zenvodor.Controls
                 this.InnerList.RemoveAt(index);
 
                 // Keeps the same item selected after an earlier one is removed; removing the
-                // selected item itself leaves the index pointing at its successor.
-                if (index < this.mOwner.SelectedIndex)
+                // selected item itself leaves the index pointing at its successor, or at the new
+                // last item when it was the last one.
+                if (index < this.mOwner.SelectedIndex || this.mOwner.SelectedIndex == this.InnerList.Count)
                     this.mOwner.SelectedIndex--;
 
                 this.mOwner.Refresh();
@@ -553,8 +561,9 @@ namespace Zenvodor.Controls
 		{
 			get 
             { 
-                // With no selection this yields null instead of indexing Items.
-                if (mSelectedIndex != -1)
+                // With no selection, or no item yet at the index, this yields null instead of
+                // indexing Items.
+                if (mSelectedIndex != -1 && mSelectedIndex < Items.Count)
                     return Items[mSelectedIndex];
                 
                 return null;
@@ -880,7 +889,7 @@ namespace Zenvodor.Controls
             {
                 if (IsHandleCreated)
                 {
-                    Items.Clear();
+                    Items.ClearInternal();
                 }
 
                 if (itemArray != null)
@@ -926,9 +935,8 @@ namespace Zenvodor.Controls
         {
             if (mSorted && mItems != null)
             {
-                // Uses each item's default comparison, not the display-text comparer used when
-                // adding.
-                Items.InnerList.Sort();
+                // Uses the same display-text comparer as adding, so later inserts land in order.
+                Items.InnerList.Sort(new ItemComparer(this));
                 Refresh();
             }
         }
@@ -977,8 +985,8 @@ namespace Zenvodor.Controls
         #region Behavior implementation - Keyboard move selection
 
         /// <summary>
-        /// Arrow keys move the selection and wrap at both ends, so Left on the first item selects
-        /// the last.
+        /// Arrow keys move the selection and wrap at both ends, so Left on the first item, or with
+        /// none selected, selects the last; with no items they select nothing.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
@@ -990,15 +998,15 @@ namespace Zenvodor.Controls
                 {
                     case Keys.Left:
                     case Keys.Up:
-                        if (mSelectedIndex == 0)
-                            SelectedIndex = mItems.Count - 1;
+                        if (mSelectedIndex <= 0)
+                            SelectedIndex = Items.Count - 1;
                         else
                             SelectedIndex--;
                         break;
                     case Keys.Right:
                     case Keys.Down:
-                        if (mSelectedIndex == mItems.Count - 1)
-                            SelectedIndex = 0;
+                        if (mSelectedIndex >= Items.Count - 1)
+                            SelectedIndex = Math.Min(0, Items.Count - 1);
                         else
                             SelectedIndex++;
                         break;
@@ -1115,10 +1123,10 @@ namespace Zenvodor.Controls
                 TextFormatFlags tff = TextFormatFlags.VerticalCenter;
                 Point pt = new Point(Padding.Left, Padding.Top);
 
-                foreach (object item in mItems)
+                foreach (object item in Items)
                 {
-                    // Labels use ToString, not the DisplayMember formatting used for sorting.
-                    RadioButton button = new RadioButton(item.ToString());
+                    // Labels use the DisplayMember formatting, as sorting does.
+                    RadioButton button = new RadioButton(GetItemText(item));
 
                     // Owner-draw measuring runs only at run time; the designer always measures
                     // text itself.

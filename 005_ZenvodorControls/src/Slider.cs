@@ -147,6 +147,7 @@ namespace Zenvodor.Controls
 					if (minimum > this.value)
 						this.value = minimum;
 
+					ResizeContent();
 					Invalidate();		// repaint control
 				}
 			}
@@ -627,6 +628,7 @@ namespace Zenvodor.Controls
 			// Key messages other than key-down are reported as handled without being passed to the
 			// base class.
 			bool handled	= true;
+			Decimal temp	= value;
 
 			// If the key is being pressed down
 			if ((msg.Msg == NativeMethods.WM_KEYDOWN ||
@@ -659,6 +661,9 @@ namespace Zenvodor.Controls
 						break;
 				}
 			}
+
+			if (temp != value)
+				OnScroll();
 			return handled;
 		}
 
@@ -670,11 +675,16 @@ namespace Zenvodor.Controls
 		{
 			base.OnMouseWheel (e);
 
+			Decimal temp = value;
+
 			// Increment
 			if (e.Delta > 0)
 				Increment(step * 3);
 			else
 				Decrement(step * 3);
+
+			if (temp != value)
+				OnScroll();
 		}
 
 		//********************************************************************
@@ -775,7 +785,7 @@ namespace Zenvodor.Controls
 							newValue = 0;
 						else
 							newValue = (Decimal)(mousePoint.X - SliderTracker.Width / 2) *
-								(maximum - minimum) / (tracker.Bounds.Width - SliderTracker.Width) + .5M;
+								(maximum - minimum) / (tracker.Bounds.Width - SliderTracker.Width);
 						break;
 
 					case Orientation.Vertical:
@@ -787,7 +797,7 @@ namespace Zenvodor.Controls
 							newValue = maximum-minimum;
 						else
 							newValue = (maximum - minimum) - ((Decimal)(mousePoint.Y - SliderTracker.Width / 2) *
-								(maximum - minimum) / (tracker.Bounds.Height - SliderTracker.Width) + .5M);
+								(maximum - minimum) / (tracker.Bounds.Height - SliderTracker.Width));
 						break;
 				}
 
@@ -820,6 +830,8 @@ namespace Zenvodor.Controls
 			leftButtonDown = false;
 			Capture = false;
 
+			Decimal temp = value;
+
 			// A min or max button fires only if the press began on it and the release is still
 			// inside it. Dragging off the button cancels the action.
 			if (showButtons &&
@@ -836,6 +848,9 @@ namespace Zenvodor.Controls
 			{
 				Value = maximum;
 			}
+
+			if (temp != value)
+				OnScroll();
 		}
 
 		//********************************************************************
@@ -890,7 +905,7 @@ namespace Zenvodor.Controls
 									newValue = 0;
 								else
 									newValue = (Decimal) (mousePoint.X - mouseStartPos) *
-										(maximum - minimum) / (tracker.Bounds.Width - SliderTracker.Width) + .5M;
+										(maximum - minimum) / (tracker.Bounds.Width - SliderTracker.Width);
 								break;
 							case Orientation.Vertical:
 								if (mousePoint.Y + SliderTracker.Width - mouseStartPos >= tracker.Bounds.Height)
@@ -899,7 +914,7 @@ namespace Zenvodor.Controls
 									newValue = maximum - minimum;
 								else
 									newValue = (maximum - minimum) - ((Decimal)(mousePoint.Y - mouseStartPos) *
-										(maximum - minimum) / (tracker.Bounds.Height - SliderTracker.Width) + .5M);
+										(maximum - minimum) / (tracker.Bounds.Height - SliderTracker.Width));
 								break;
 						}
 					}
@@ -1038,11 +1053,11 @@ namespace Zenvodor.Controls
 
 				 // Position the tick marks
 				tracker.Ticks = new Rectangle(tracker.Bounds.Left + (SliderTracker.Width / 2),
-					tracker.Bounds.Height - 5, tracker.Bounds.Width - SliderTracker.Width, 3);
+					tracker.Bounds.Top + tracker.Bounds.Height - 5, tracker.Bounds.Width - SliderTracker.Width, 3);
 
 				// Position the tracker bar
 				tracker.Bar = new Rectangle(tracker.Bounds.Left + (SliderTracker.Width / 2),
-					(tracker.Bounds.Height / 2) - 4, tracker.Bounds.Width - SliderTracker.Width, 4);
+					tracker.Bounds.Top + (tracker.Bounds.Height / 2) - 4, tracker.Bounds.Width - SliderTracker.Width, 4);
 
 				// Focus outline
 				focusRect = tracker.Bounds;
@@ -1171,9 +1186,9 @@ namespace Zenvodor.Controls
 			else
 			{
 				// An equal minimum and maximum would divide by zero, so the thumb is placed at the
-				// bottom edge of the track.
+				// bottom end of the track.
 				if (maximum == minimum)
-					position = tracker.Bounds.Bottom;
+					position = tracker.Bounds.Bottom - SliderTracker.Width;
 				else
 					position = Decimal.ToDouble((tracker.Bounds.Height - SliderTracker.Width) * (maximum - value) /
 						(maximum - minimum) + tracker.Bounds.Top);
@@ -1318,17 +1333,16 @@ namespace Zenvodor.Controls
 			if (orientation == System.Windows.Forms.Orientation.Horizontal)
 			{
 				// The tick count is the range divided by TickFrequency and truncated, so a range
-				// of 100 with a frequency of 5 gives 20. A TickFrequency of zero makes this
-				// division throw.
+				// of 100 with a frequency of 5 gives 20. A TickFrequency of zero draws no ticks.
 				SliderRenderer.DrawHorizontalTicks(g, tracker.Ticks,
-					((int) ((maximum - minimum) / tickFrequency)));
+					(tickFrequency == 0 ? 0 : (int) ((maximum - minimum) / tickFrequency)));
 				SliderRenderer.DrawHorizontalTrack(g, tracker.Bar);
 				SliderRenderer.DrawBottomPointingThumb(g, tracker.Button, state);
 			}
 			else
 			{
 				SliderRenderer.DrawVerticalTicks(g, tracker.Ticks, 
-					(int) ((maximum - minimum) / tickFrequency));
+					tickFrequency == 0 ? 0 : (int) ((maximum - minimum) / tickFrequency));
 				SliderRenderer.DrawVerticalTrack(g, tracker.Bar);
 				SliderRenderer.DrawLeftPointingThumb(g, tracker.Button, state);
 			}

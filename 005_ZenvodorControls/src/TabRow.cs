@@ -669,7 +669,7 @@ namespace Zenvodor.Controls
                         if (e.NewIndex < firstTab)
                             firstTab = e.NewIndex;
                         if (e.NewIndex >= lastTab)
-                            firstTab -= e.NewIndex - lastTab;
+                            firstTab += (e.NewIndex - lastTab) + 1;
 
                         break;
                     }
@@ -708,6 +708,8 @@ namespace Zenvodor.Controls
 
                         if (this.tabs.Count > 0)
                             this.SelectTab(this.tabs[0]);
+                        else
+                            this.SelectTab(null);
 
                         break;
                     }
@@ -950,6 +952,7 @@ namespace Zenvodor.Controls
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            base.OnMouseMove(e);
             // Arrows react only when there is something to scroll in that direction.
             if (firstTab > 0 && this.BackArrowRectangle.Contains(e.Location))
                 hoverBack = true;
@@ -969,6 +972,7 @@ namespace Zenvodor.Controls
 
         protected override void OnMouseLeave(EventArgs e)
         {
+            base.OnMouseLeave(e);
             if (hotTrack)
                 this.HotTab(Point.Empty);
             hoverBack = false;
@@ -978,6 +982,7 @@ namespace Zenvodor.Controls
 
         protected override void OnMouseClick(MouseEventArgs e)
         {
+            base.OnMouseClick(e);
             if (e.Button != MouseButtons.Left)
                 return;
 
@@ -1078,6 +1083,7 @@ namespace Zenvodor.Controls
                             break;
                     }
                 }
+                base.OnPaint(e);
             }
             catch (Exception ex)
             {

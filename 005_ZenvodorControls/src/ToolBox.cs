@@ -577,10 +577,11 @@ namespace Zenvodor.Controls
 
 			if (allowCollapse)
 			{
-				// The toggle happens only when the button is released inside the collapse box.
-				if (CollapseBox.Contains(e.Location))
+				// A release anywhere ends the press; the toggle happens only when the left button
+				// is released inside the collapse box.
+				Pressed = false;
+				if (e.Button == MouseButtons.Left && CollapseBox.Contains(e.Location))
 				{
-					Pressed = false;
 					Collapsed = !Collapsed;
 				}
 			}

@@ -75,6 +75,7 @@ namespace Zenvodor.Controls
 				if (this.padding != value)
 				{
 					this.padding = value;
+					base.PerformLayout();
 					base.Invalidate();
 				}
 			}
@@ -169,6 +170,7 @@ namespace Zenvodor.Controls
 				if (this.splitterWidth != value)
 				{
 					this.splitterWidth = value;
+					base.PerformLayout();
 					base.Invalidate();
 				}
 			}
@@ -186,7 +188,7 @@ namespace Zenvodor.Controls
 				this.mouseDown = true;
 				// The indicator is two pixels high whatever SplitterWidth is.
 				Size size = new Size(base.Width - this.padding.Horizontal, 2);
-				Point location = new Point(base.Location.X + this.padding.Left, e.Y);
+				Point location = new Point(this.padding.Left, e.Y);
 				// FillReversibleRectangle works in screen coordinates, so the rectangle is
 				// converted here and back with PointToClient on mouse up.
 				this.startSplitter = new Rectangle(base.PointToScreen(location), size);
@@ -208,7 +210,7 @@ namespace Zenvodor.Controls
 				// Drawing the same reversible rectangle twice restores the screen, so the old line
 				// is erased before the new one is drawn.
 				this.DrawMoveIndicator(this.activeSplitter);
-				Point location = new Point(base.Location.X + this.padding.Left, e.Y);
+				Point location = new Point(this.padding.Left, e.Y);
 				this.activeSplitter.Location = base.PointToScreen(location);
 				this.DrawMoveIndicator(this.activeSplitter);
 				return;
@@ -252,9 +254,9 @@ namespace Zenvodor.Controls
 			}
 			client = base.PointToClient(this.startSplitter.Location);
 			client.X += this.padding.Left;
-			// Probes below the released position, shifted by the drag distance, to find the child
-			// below the splitter.
-			client.Y += this.splitterWidth + num + this.padding.Vertical;
+			// Probes below the drag start, where the child below the splitter still lies while
+			// layout is suspended, shifted down past the grown child above when dragged down.
+			client.Y += this.splitterWidth + Math.Max(num, 0) + this.padding.Vertical;
 			childAtPoint = base.GetChildAtPoint(client);
 			if (childAtPoint != null)
 			{

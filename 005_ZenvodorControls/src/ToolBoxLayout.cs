@@ -53,6 +53,9 @@ namespace Zenvodor.Controls
                 for (int i = val1; i >= 0; i--)
                 {
                     box = ownerControl.Controls[i] as ToolBox;
+                    // Hidden boxes take no space and are not grown.
+                    if (!box.Visible)
+                        continue;
                     if (box.Collapsed)
                     {
                         num2 += box.Height + ownerControl.SplitterWidth;

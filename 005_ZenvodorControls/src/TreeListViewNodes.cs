@@ -64,9 +64,9 @@ namespace Zenvodor.Controls
         /// </summary>
         public void EndUpdate()
         {
-            // Only clears the flag; no layout pass runs here, so the layout is next recalculated
-            // by whichever change triggers it.
+            // Clears the flag and runs the layout pass that the adds skipped while updating.
             this.isUpdating = false;
+            this.tree.RecalcLayout();
         }
 
 

@@ -267,6 +267,7 @@ namespace Zenvodor.Controls
 				}
 				g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
 				g.DrawString(Text, Font, textBrush, rectF, format);
+				format.Dispose();
 			}
 		}
 	}

@@ -54,6 +54,41 @@ namespace Zenvodor.Controls.Tests
          Assert.Equal(40m, slider.Value);
       }
 
+      // Calls the control's protected mouse handler, as the message loop does.
+      private static void Mouse(Control control, string handler, MouseButtons button, int x, int y)
+      {
+         control.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+      }
+
+      [Fact]
+      public void SliderFollowsTheMouse()
+      {
+         // Without buttons and label the 9-pixel thumb travels 191 pixels, one a unit.
+         Slider slider = new Slider { ShowButtons = false, LabelPosition = LabelPosition.Disabled, Size = new Size(200, 30), Maximum = 191 };
+         int middle = slider.Height / 2;
+         Mouse(slider, "OnMouseDown", MouseButtons.Left, 195, middle);
+         Assert.Equal(191m, slider.Value);
+         Mouse(slider, "OnMouseDown", MouseButtons.Left, 195, middle);
+         Mouse(slider, "OnMouseMove", MouseButtons.Left, 104, middle);
+         Mouse(slider, "OnMouseUp", MouseButtons.Left, 104, middle);
+         Assert.Equal(100m, slider.Value);
+
+         // The thumb moves to the start of the track, so pressing there grabs it.
+         slider.Minimum = 100;
+         Mouse(slider, "OnMouseDown", MouseButtons.Left, 5, middle);
+         Mouse(slider, "OnMouseUp", MouseButtons.Left, 5, middle);
+         Assert.Equal(100m, slider.Value);
+
+         // Nothing is drawn above the track, which lies 19 pixels down.
+         slider.Height = 60;
+         using (Bitmap bitmap = Draw(slider))
+            for (int x = 0; x < bitmap.Width; x++)
+               for (int y = 0; y < 19; y++)
+                  Assert.Equal(slider.BackColor.ToArgb(), bitmap.GetPixel(x, y).ToArgb());
+         slider.TickFrequency = 0;
+         Draw(slider).Dispose();
+      }
+
       [Fact]
       public void RadioButtonBoxSelectsOneItem()
       {
@@ -74,6 +109,46 @@ namespace Zenvodor.Controls.Tests
 
          box.Items.RemoveAt(0);
          Assert.Equal("c", box.SelectedItem);
+         box.Items.RemoveAt(1);
+         Assert.Equal("b", box.SelectedItem);
+         box.Items.Insert(0, "a");
+         Assert.Equal("b", box.SelectedItem);
+
+         // Releasing where the first button was selects nothing once the items are cleared.
+         box.Items.Clear();
+         Mouse(box, "OnMouseUp", MouseButtons.Left, 8, 8);
+         Key(box, Keys.Left);
+         Key(box, Keys.Right);
+         Assert.Equal(-1, box.SelectedIndex);
+         box.Items.Add("d");
+         Key(box, Keys.Left);
+         Assert.Equal("d", box.SelectedItem);
+
+         Assert.Null(new RadioButtonBox { Spacing = 8 }.SelectedItem);
+      }
+
+      [Fact]
+      public void RadioButtonBoxShowsAndSortsByDisplayMember()
+      {
+         string texts = "";
+         RadioButtonBox box = new RadioButtonBox { DisplayMember = "X", OwnerDraw = true };
+         box.MeasureButton += (s, e) => texts += e.Text + ";";
+         box.Items.AddRange(new object[] { new Point(2, 0), new Point(1, 0) });
+         texts = "";
+         box.Sorted = true;
+         Assert.Equal("1;2;", texts);
+      }
+
+      [Fact]
+      public void RadioButtonBoxTakesItemsFromDataSource()
+      {
+         RadioButtonBox box = new RadioButtonBox();
+         Form form = new Form();
+         form.Controls.Add(box);
+         box.CreateControl();
+         box.DataSource = new[] { "x", "y" };
+         Assert.Equal(2, box.Items.Count);
+         Assert.Equal("x", box.SelectedItem);
       }
 
       [Fact]
@@ -99,6 +174,19 @@ namespace Zenvodor.Controls.Tests
          Assert.Equal(CheckState.Indeterminate, line.CheckState);
          line.Checked = true;
          Assert.Equal(CheckState.Checked, line.CheckState);
+      }
+
+      [Fact]
+      public void CheckLineTogglesOnLeftClicksOnly()
+      {
+         CheckLine line = new CheckLine { Text = "Check", Size = new Size(150, 20) };
+         line.Refresh();
+         Mouse(line, "OnMouseDown", MouseButtons.Right, 12, 10);
+         Mouse(line, "OnMouseUp", MouseButtons.Right, 12, 10);
+         Assert.False(line.Checked);
+         Mouse(line, "OnMouseDown", MouseButtons.Left, 12, 10);
+         Mouse(line, "OnMouseUp", MouseButtons.Left, 12, 10);
+         Assert.True(line.Checked);
       }
 
       [Fact]
@@ -133,6 +221,25 @@ namespace Zenvodor.Controls.Tests
          Assert.Equal(two, row.SelectedTab);
          row.Tabs.Remove("Two");
          Assert.Null(row.SelectedTab);
+
+         row.Tabs.Add("Three");
+         row.Tabs.Clear();
+         Assert.Null(row.SelectedTab);
+      }
+
+      [Fact]
+      public void TabRowScrollsToAnAddedTab()
+      {
+         // Tabs sized to their text; the row then has room for three digit tabs and the long
+         // tab, besides the 18 pixels kept for the arrows, so "6" shows only once the window
+         // starts at "4" and ends after "6" (index 7).
+         TabRow row = new TabRow { Size = new Size(1000, 20), ItemSize = new Size(0, 18) };
+         foreach (string text in new[] { "1", "2", "3", "4", "5", "wwwwwwwwwwww" })
+            row.Tabs.Add(text);
+         row.Width = 2 + 3 * row.Tabs[0].Bounds.Width + row.Tabs[5].Bounds.Width + 1 + 18;
+         row.Tabs.Add("6");
+         int lastTab = (int)typeof(TabRow).GetField("lastTab", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(row);
+         Assert.Equal(7, lastTab);
       }
 
       [Fact]
@@ -173,6 +280,14 @@ namespace Zenvodor.Controls.Tests
          Assert.Equal(SystemInformation.ToolWindowCaptionHeight, box.Height);
          box.Collapsed = false;
          Assert.Equal(expanded, box.Height);
+
+         // A right click on the collapse button in the title bar's right end leaves the box.
+         Mouse(box, "OnMouseDown", MouseButtons.Right, box.Width - 5, 5);
+         Mouse(box, "OnMouseUp", MouseButtons.Right, box.Width - 5, 5);
+         Assert.False(box.Collapsed);
+         Mouse(box, "OnMouseDown", MouseButtons.Left, box.Width - 5, 5);
+         Mouse(box, "OnMouseUp", MouseButtons.Left, box.Width - 5, 5);
+         Assert.True(box.Collapsed);
       }
 
       [Fact]
@@ -185,6 +300,37 @@ namespace Zenvodor.Controls.Tests
          Assert.Equal(new Rectangle(2, 2, 196, 80), first.Bounds);
          Assert.Equal(first.Bottom + container.SplitterWidth, last.Top);
          Assert.Equal(container.DisplayRectangle.Height, last.Bottom);
+      }
+
+      [Fact]
+      public void ToolBoxContainerFillsPastHiddenBoxes()
+      {
+         ToolBoxContainer container = new ToolBoxContainer { Size = new Size(200, 300) };
+         ToolBox first = new ToolBox { Height = 80 };
+         ToolBox hidden = new ToolBox { Height = 50, Visible = false };
+         ToolBox last = new ToolBox { Height = 50, AllowCollapse = true, Collapsed = true };
+         container.Controls.AddRange(new Control[] { first, hidden, last });
+         Assert.Equal(50, hidden.Height);
+         Assert.Equal(container.DisplayRectangle.Height, first.Bottom + container.SplitterWidth + last.Height);
+      }
+
+      [Fact]
+      public void ToolBoxContainerSplitterResizesTheBoxesBesideIt()
+      {
+         // The container lies 300 pixels right in its parent; the splitter under the first box is
+         // pressed at y 83 and dragged 20 pixels up.
+         Panel parent = new Panel { Size = new Size(600, 400) };
+         ToolBoxContainer container = new ToolBoxContainer { Location = new Point(300, 10), Size = new Size(200, 300) };
+         ToolBox first = new ToolBox { Height = 80 };
+         ToolBox second = new ToolBox { Height = 60 };
+         container.Controls.AddRange(new Control[] { first, second, new ToolBox { Height = 50 } });
+         parent.Controls.Add(container);
+         Mouse(container, "OnMouseDown", MouseButtons.Left, 50, 83);
+         Mouse(container, "OnMouseMove", MouseButtons.Left, 50, 63);
+         Mouse(container, "OnMouseUp", MouseButtons.Left, 50, 63);
+         Assert.Equal(60, first.Height);
+         Assert.Equal(80, second.Height);
+         Assert.Equal(first.Bottom + container.SplitterWidth, second.Top);
       }
 
       [Fact]
@@ -208,9 +354,21 @@ namespace Zenvodor.Controls.Tests
          return false;
       }
 
+      [Fact]
+      public void PictureFadeBoxKeepsPickingImagesAddedLater()
+      {
+         PictureFadeBox box = new PictureFadeBox();
+         box.Images.Add(new Bitmap(4, 4));
+         box.Images.Add(new Bitmap(4, 4));
+         Timer select = (Timer)typeof(PictureFadeBox).GetField("mSelectTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+         typeof(PictureFadeBox).GetMethod("OnSelectTimerTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { select, EventArgs.Empty });
+         Assert.True(select.Enabled);
+      }
+
       [Theory]
       [InlineData(HorizontalLayoutStyle.LeftToRight, 3, 57, 114)]
-      [InlineData(HorizontalLayoutStyle.RightToLeft, 143, 89, 108)]
+      [InlineData(HorizontalLayoutStyle.RightToLeft, 143, 89, 114)]
+      [InlineData(HorizontalLayoutStyle.Fill, 3, 57, 114)]
       public void HorizontalLayoutPlacesChildrenInARow(HorizontalLayoutStyle style, int firstX, int secondX, int width)
       {
          Panel panel = Panel(200, 40);

@@ -25,6 +25,9 @@ namespace Zenvodor.Controls.Design
 				// commits the transaction.
 				if (cex != CheckoutException.Canceled)
 				{
+					// Any other checkout failure cancels the transaction, as below.
+					if (dt != null) dt.Cancel();
+					dt = null;
 					throw cex;
 				}
 			}
