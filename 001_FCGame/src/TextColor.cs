@@ -99,37 +99,37 @@ namespace FCGame
         {
             if (color.StartsWith("0x"))
             {
-                string temp = color.Substring(2);
+                string digits = color.Substring(2);
                 int r, g, b;
-                if (temp.Length > 6)
+                if (digits.Length > 6)
                 {
                     // name has prefix 00
                     mType = ColorType.Hex4;
                     // Only the last six digits count. For example, "0x00FF8040" gives offset 2, so
                     // r=FF, g=80, b=40.
-                    int offset = temp.Length - 6;
-                    r = Convert.ToByte(temp.Substring(offset, 2), 16);
-                    g = Convert.ToByte(temp.Substring(2 + offset, 2), 16);
-                    b = Convert.ToByte(temp.Substring(4 + offset, 2), 16);
+                    int offset = digits.Length - 6;
+                    r = Convert.ToByte(digits.Substring(offset, 2), 16);
+                    g = Convert.ToByte(digits.Substring(2 + offset, 2), 16);
+                    b = Convert.ToByte(digits.Substring(4 + offset, 2), 16);
                 }
                 else
                 {
                     mType = ColorType.Hex3;
                     // A value with fewer than six hex digits makes Substring throw. Non-hex digits
                     // make Convert.ToByte throw.
-                    r = Convert.ToByte(temp.Substring(0, 2), 16);
-                    g = Convert.ToByte(temp.Substring(2, 2), 16);
-                    b = Convert.ToByte(temp.Substring(4, 2), 16);
+                    r = Convert.ToByte(digits.Substring(0, 2), 16);
+                    g = Convert.ToByte(digits.Substring(2, 2), 16);
+                    b = Convert.ToByte(digits.Substring(4, 2), 16);
                 }
                 mColor = Color.FromArgb(r, g, b);
             }
             else if (color.StartsWith("#"))
             {
                 mType = ColorType.Hex3;
-                string temp = color.Substring(1);
-                int r = Convert.ToByte(temp.Substring(0, 2), 16);
-                int g = Convert.ToByte(temp.Substring(2, 2), 16);
-                int b = Convert.ToByte(temp.Substring(4, 2), 16);
+                string digits = color.Substring(1);
+                int r = Convert.ToByte(digits.Substring(0, 2), 16);
+                int g = Convert.ToByte(digits.Substring(2, 2), 16);
+                int b = Convert.ToByte(digits.Substring(4, 2), 16);
                 mColor = Color.FromArgb(r, g, b);
             }
             else
