@@ -138,7 +138,7 @@ namespace FCGame.AoC
             // Only the contents come from the default. FileName is put back so that later saves
             // write the user's file.
             string fileName = mGui.TextColors.FileName;
-            ((System.Xml.XmlDocument)mGui.TextColors).Load(defGui.TextColors.FileName);
+            mGui.TextColors.Load(defGui.TextColors.FileName);
             mGui.TextColors.FileName = fileName;
         }
 
