@@ -7,7 +7,7 @@ namespace FCGame.AoC
     /// </summary>
     public class Settings
     {
-        #region mGrupp
+        #region Private Fields
 
         private IniSection mGroup;
 
