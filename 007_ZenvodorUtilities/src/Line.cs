@@ -122,22 +122,22 @@ namespace Zenvodor.Utilities
          Color topColor = Color.Empty;
          Color bottomColor = Color.Empty;
 
-         // Flat sets only the second colour, so topColor stays Empty and only one line is drawn
+         // Flat sets only topColor, so bottomColor stays Empty and only one line is drawn
          // below.
          switch (lineStyle)
          {
             case LineStyle.EtchedIn:
-               topColor = Color.FromKnownColor(KnownColor.ControlLight);
-               bottomColor = Color.FromKnownColor(KnownColor.ControlDark);
-               break;
-            case LineStyle.EtchedOut:
                topColor = Color.FromKnownColor(KnownColor.ControlDark);
                bottomColor = Color.FromKnownColor(KnownColor.ControlLight);
+               break;
+            case LineStyle.EtchedOut:
+               topColor = Color.FromKnownColor(KnownColor.ControlLight);
+               bottomColor = Color.FromKnownColor(KnownColor.ControlDark);
                break;
             case LineStyle.Flat:
                // The single flat line uses the dark colour and is drawn in the same place as the
                // first etched line.
-               bottomColor = Color.FromKnownColor(KnownColor.ControlDark);
+               topColor = Color.FromKnownColor(KnownColor.ControlDark);
                break;
             default:
                // An undefined style value draws nothing.
@@ -150,17 +150,17 @@ namespace Zenvodor.Utilities
                // Top line
                start = new Point(ClientRectangle.X, ClientRectangle.Y + ClientRectangle.Height / 2 - 1);
                end = new Point(start.X + ClientRectangle.Width, start.Y);
-               // The pen colour named bottomColor is drawn first, in the upper or left position,
-               // and topColor goes one pixel below or right of it.
-               using (Pen pen = new Pen(bottomColor))
+               // topColor is drawn in the upper or left position, and bottomColor one pixel below
+               // or right of it.
+               using (Pen pen = new Pen(topColor))
                   e.Graphics.DrawLine(pen, start, end);
 
-               if (topColor != Color.Empty)
+               if (bottomColor != Color.Empty)
                {
                   // Bottom Line
                   start.Offset(0, 1);
                   end.Offset(0, 1);
-                  using (Pen pen = new Pen(topColor))
+                  using (Pen pen = new Pen(bottomColor))
                      e.Graphics.DrawLine(pen, start, end);
                }
                break;
@@ -168,15 +168,15 @@ namespace Zenvodor.Utilities
                // Left line
                start = new Point(ClientRectangle.X + ClientRectangle.Width / 2 - 1, ClientRectangle.Y);
                end = new Point(start.X, start.Y + ClientRectangle.Height);
-               using (Pen pen = new Pen(bottomColor))
+               using (Pen pen = new Pen(topColor))
                   e.Graphics.DrawLine(pen, start, end);
 
-               if (topColor != Color.Empty)
+               if (bottomColor != Color.Empty)
                {
                   // Right Line
                   start.Offset(1, 0);
                   end.Offset(1, 0);
-                  using (Pen pen = new Pen(topColor))
+                  using (Pen pen = new Pen(bottomColor))
                      e.Graphics.DrawLine(pen, start, end);
                }
                break;
