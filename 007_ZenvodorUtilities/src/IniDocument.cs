@@ -206,11 +206,11 @@ namespace Zenvodor.Utilities
                writer.WriteLine("[{0}]", group.Key);
 
                // Write section
-               foreach (KeyValuePair<string, string> key in group.Value)
+               foreach (KeyValuePair<string, string> setting in group.Value)
                {
                   // Values are written as they stand; a null value set through SetDefault or a
                   // lookup is written as an empty value.
-                  writer.WriteLine("{0}={1}", key.Key, key.Value);
+                  writer.WriteLine("{0}={1}", setting.Key, setting.Value);
                }
                // A blank line separates groups and is skipped again when read.
                writer.WriteLine();
