@@ -164,8 +164,8 @@ public class Script : IEquatable<Script>, IComparable<Script>
 	/// <returns>True if equal, else false.</returns>
 	public override bool Equals(object obj)
 	{
-		Script msg = obj as Script;
-		return (msg != null) && Equals(msg);
+		Script script = obj as Script;
+		return (script != null) && Equals(script);
 	}
 
 	/// <summary>Tests whether two objects are equal.</summary>

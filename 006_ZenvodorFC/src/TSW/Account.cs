@@ -154,8 +154,8 @@ public class Account : IEquatable<Account>, IComparable<Account>
 	/// <returns>True if equal, else false.</returns>
 	public override bool Equals(object obj)
 	{
-		Account msg = obj as Account;
-		return (msg != null) && Equals(msg);
+		Account account = obj as Account;
+		return (account != null) && Equals(account);
 	}
 
 	/// <summary>Tests whether two objects are equal.</summary>

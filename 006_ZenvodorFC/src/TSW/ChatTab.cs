@@ -278,8 +278,8 @@ public class ChatTab : IEquatable<ChatTab>, IComparable<ChatTab>
 	/// <returns>True if equal, else false.</returns>
 	public override bool Equals(object obj)
 	{
-		ChatTab msg = obj as ChatTab;
-		return (msg != null) && Equals(msg);
+		ChatTab tab = obj as ChatTab;
+		return (tab != null) && Equals(tab);
 	}
 
 	/// <summary>Tests whether two objects are equal.</summary>
