@@ -66,8 +66,8 @@ public class XmlFile : XmlDocument
 		Save(fileName);
 		// Swaps the trailing "xml" for "bxml", e.g. "MainPrefs.xml" gives "MainPrefs.bxml"; that
 		// file is deleted so it is not used in place of the saved text.
-		string bi = fileName.Substring(0, fileName.Length-3) + "bxml";
-		FileInfo binFi = new FileInfo(bi);
+		string binFileName = fileName.Substring(0, fileName.Length-3) + "bxml";
+		FileInfo binFi = new FileInfo(binFileName);
 		if (binFi.Exists)
 			binFi.Delete();
 	}

@@ -183,11 +183,11 @@ namespace Zenvodor.FC.AO
 			map.config = new CfgFile();
 			string[] lines = File.ReadAllLines(fileInfo.FullName);
 			MapData data = null;
-			foreach (string line1 in lines)
+			foreach (string line in lines)
 			{
 				// Splits at the first space or '=' only, so the value may itself contain spaces,
 				// for example "Size 1024 2048".
-				string[] nodeVal = line1.Split(new char[] { ' ', '=' }, 2);
+				string[] nodeVal = line.Split(new char[] { ' ', '=' }, 2);
 				// Lines with no separator, including blank lines, are skipped.
 				if (nodeVal.Length == 2)
 				{

@@ -19,8 +19,8 @@ public class Chat
 	public void Read(string path)
 	{
 		DirectoryInfo chat = new DirectoryInfo(path);
-		FileInfo[] wnd = chat.GetFiles("Windows_*.xml");
-		foreach (FileInfo file in wnd)
+		FileInfo[] windowFiles = chat.GetFiles("Windows_*.xml");
+		foreach (FileInfo file in windowFiles)
 		{
 			XmlFile xmlFile = new XmlFile();
 			xmlFile.Load(file.FullName);
