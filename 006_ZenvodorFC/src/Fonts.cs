@@ -80,17 +80,17 @@ namespace Zenvodor.FC
                                             font.Face = attribute.Value;
                                             break;
                                         case "size":
-                                            // A value like "Scaled( 12 )" marks the font scaled; k
-                                            // and l bracket the text between the parentheses, and
+                                            // A value like "Scaled( 12 )" marks the font scaled; start
+                                            // and end bracket the text between the parentheses, and
                                             // Trim drops the spaces.
                                             if (attribute.Value.StartsWith("Scaled", false, CultureInfo.InvariantCulture))
                                             {
                                                 font.Scaled = true;
-                                                // For "Scaled(12)": k = 7, l = 9, so Substring(7, 2)
+                                                // For "Scaled(12)": start = 7, end = 9, so Substring(7, 2)
                                                 // takes "12".
-                                                int k = attribute.Value.IndexOf('(') + 1;
-                                                int l = attribute.Value.IndexOf(')');
-                                                string s = attribute.Value.Substring(k, l - k).Trim();
+                                                int start = attribute.Value.IndexOf('(') + 1;
+                                                int end = attribute.Value.IndexOf(')');
+                                                string s = attribute.Value.Substring(start, end - start).Trim();
                                                 font.Size = Convert.ToInt32(s);
                                             }
                                             else font.Size = Convert.ToInt32(attribute.Value);
