@@ -27,8 +27,7 @@ namespace Zenvodor.AO
 			this.dirInfo = dirInfo;
 			// The folder name is "Char" and then a decimal id, e.g. "Char12345" gives 12345. A
 			// name that is not a number throws FormatException.
-			string encoded = this.dirInfo.Name.Substring(4);
-			id = Convert.ToUInt32(encoded);
+			id = Convert.ToUInt32(this.dirInfo.Name.Substring(4));
 		}
 		
 		public uint ID
