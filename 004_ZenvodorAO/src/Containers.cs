@@ -146,8 +146,8 @@ namespace Zenvodor.AO
 			if(archive == null)
 				return;
 			
-			foreach (IAOElement i in archive.Items) {
-				ArchiveItem item = i as ArchiveItem;
+			foreach (IAOElement element in archive.Items) {
+				ArchiveItem item = element as ArchiveItem;
 				
 				if(item != null) {
 					switch(item.Name) {
@@ -210,8 +210,8 @@ namespace Zenvodor.AO
 			if(archive == null)
 				return;
 			
-			foreach (IAOElement i in archive.Items) {
-				ArchiveItem item = i as ArchiveItem;
+			foreach (IAOElement element in archive.Items) {
+				ArchiveItem item = element as ArchiveItem;
 				
 				if(item != null) {
 					switch(item.Name) {

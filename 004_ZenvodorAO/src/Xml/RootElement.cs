@@ -82,10 +82,10 @@ namespace Zenvodor.AO.Xml
 		
 		public IAOElement GetElement(string name)
 		{
-			foreach (IAOElement e in items) {
-				IAOElement f = e.GetElement(name);
-				if(f != null)
-					return f;
+			foreach (IAOElement child in items) {
+				IAOElement element = child.GetElement(name);
+				if(element != null)
+					return element;
 			}
 			
 			return null;
