@@ -137,33 +137,33 @@ namespace Zenvodor.AO
       		return base.Equals(obj);
 		}
 		
-        public static bool operator==(MapFile md1, MapFile md2)
+        public static bool operator==(MapFile map1, MapFile map2)
         {
             // ReferenceEquals is used so the operator does not call itself recursively.
-            if (ReferenceEquals(md1, md2))
+            if (ReferenceEquals(map1, map2))
         		return true;
 
-		    if (ReferenceEquals(md1, null))
+		    if (ReferenceEquals(map1, null))
 		        return false;
 
-		    if (ReferenceEquals(md2, null))
+		    if (ReferenceEquals(map2, null))
 		        return false;
 
-		    return md1.Equals(md2);
+		    return map1.Equals(map2);
         }
 
-        public static bool operator!=(MapFile md1, MapFile md2)
+        public static bool operator!=(MapFile map1, MapFile map2)
         {
-            if (ReferenceEquals(md1, md2))
+            if (ReferenceEquals(map1, map2))
         		return false;
 
-		    if (ReferenceEquals(md1, null))
+		    if (ReferenceEquals(map1, null))
 		        return true;
 
-		    if (ReferenceEquals(md2, null))
+		    if (ReferenceEquals(map2, null))
 		        return true;
 
-		    return !md1.Equals(md2);
+		    return !map1.Equals(map2);
         }
         
 		#endregion
