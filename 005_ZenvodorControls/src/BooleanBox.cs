@@ -267,7 +267,7 @@ namespace Zenvodor.Controls
 		{
 			// The first 2 matches TextPadding and takes back the inflation applied in the TextRect
 			// setter.
-			get { return trueButton.TextRect.Bottom - 2 - 1; }
+			get { return trueButton.TextRect.Bottom - BooleanButton.TextPadding - 1; }
 		}
 
 		#endregion
@@ -325,7 +325,7 @@ namespace Zenvodor.Controls
 			bool result = true;
 			// Only these two message kinds are handled. Arrow keys return true, so they change
 			// Value instead of moving focus to another control.
-			if (msg.Msg == 0x0100 || msg.Msg == 0x0104)
+			if (msg.Msg == NativeMethods.WM_KEYDOWN || msg.Msg == NativeMethods.WM_SYSKEYDOWN)
 			{
 				switch (keyData)
 				{
@@ -484,7 +484,7 @@ namespace Zenvodor.Controls
 
 				// Shrinks the rect by the TextPadding inflation so the focus box hugs the caption
 				// of the selected option.
-				focusRect.Inflate(-2, -2);
+				focusRect.Inflate(-BooleanButton.TextPadding, -BooleanButton.TextPadding);
 
 				ControlPaint.DrawFocusRectangle(e.Graphics, focusRect, SystemColors.ControlDark, BackColor);
 			}

@@ -360,7 +360,7 @@ namespace Zenvodor.Controls
                 Rectangle bounds = box;
                 Size p = CheckBoxRenderer.GetGlyphSize(e.Graphics, GetState());
                 bounds.Width -= p.Width - TextSpacing;
-                bounds.X += p.Width + 4;
+                bounds.X += p.Width + TextSpacing;
                 TextRenderer.DrawText(e.Graphics, Text, Font, bounds, ForeColor, textFlags);
             }
 

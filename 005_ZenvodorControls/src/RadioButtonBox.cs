@@ -991,7 +991,7 @@ namespace Zenvodor.Controls
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             // 0x100 and 0x104 are the Windows key-down and system-key-down messages.
-            if (msg.Msg == 0x100 || msg.Msg == 0x104)
+            if (msg.Msg == NativeMethods.WM_KEYDOWN || msg.Msg == NativeMethods.WM_SYSKEYDOWN)
             {
                 Keys key = keyData;
                 switch (key)
