@@ -122,7 +122,7 @@ namespace Zenvodor.Controls
 
             // Draw text.
             Rectangle rect = new Rectangle(loc, size);
-            TextRenderer.DrawText((IDeviceContext)e.Graphics, Text, Font, rect,
+            TextRenderer.DrawText(e.Graphics, Text, Font, rect,
                 ForeColor, textFlags);
 
             // Leave a TextSpacing gap on each side of the text. Then draw the line from the left

@@ -185,7 +185,7 @@ namespace Zenvodor.Controls
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            float rotation = 360.0f / (float) circles;
+            float rotation = 360.0f / circles;
             System.Drawing.Drawing2D.GraphicsState g = e.Graphics.Save();
 
             e.Graphics.TranslateTransform(this.Width / 2.0f, this.Height / 2.0f);
@@ -205,8 +205,7 @@ namespace Zenvodor.Controls
                     alpha = 0;
                 // While stopped, every circle is drawn at the same low alpha, so the ring shows
                 // without a trailing tail.
-                int tA = stopped ? 31 : alpha;
-                Color newColor = Color.FromArgb(tA, circleColor);
+                Color newColor = Color.FromArgb(stopped ? 31 : alpha, circleColor);
                 using (SolidBrush brush = new SolidBrush(newColor))
                 {
                     // The diameter is Width * circleSize / 4.5, placed at an offset from the

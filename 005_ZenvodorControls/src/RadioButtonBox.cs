@@ -269,8 +269,7 @@ namespace Zenvodor.Controls
                 this.mOwner.CheckNoDataSource();
                 // Return value is the index the item landed at, which differs from Count-1 when
                 // Sorted is on.
-                int num = this.AddInternal(item);
-                return num;
+                return this.AddInternal(item);
             }
 
             int IList.Add(object item)
@@ -993,8 +992,7 @@ namespace Zenvodor.Controls
             // 0x100 and 0x104 are the Windows key-down and system-key-down messages.
             if (msg.Msg == NativeMethods.WM_KEYDOWN || msg.Msg == NativeMethods.WM_SYSKEYDOWN)
             {
-                Keys key = keyData;
-                switch (key)
+                switch (keyData)
                 {
                     case Keys.Left:
                     case Keys.Up:

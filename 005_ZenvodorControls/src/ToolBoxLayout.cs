@@ -43,7 +43,6 @@ namespace Zenvodor.Controls
 				}
 			}
 
-            int val2;
             if ((box != null) && ownerControl.FillLast)
             {
                 // Walks back from the last visible box; collapsed boxes keep their height and
@@ -68,8 +67,7 @@ namespace Zenvodor.Controls
                     // Grows the nearest expanded box so that it plus the collapsed boxes below
                     // fill the rest. For example, height 200, Bottom 120 and one collapsed 20-high
                     // box with a 2 gap: 80 - 22 = 58 extra.
-                    val2 = displayRectangle.Height - box.Bottom;
-                    box.Height += val2 - num2;
+                    box.Height += displayRectangle.Height - box.Bottom - num2;
                     break;
                 }
             }

@@ -158,7 +158,7 @@ namespace Zenvodor.Controls
 			g.SmoothingMode = SmoothingMode.HighQuality;
 			// Moves the origin to the bottom left and rotates minus 90 degrees, so x runs up the
 			// control and y runs right; later drawing uses Height as width.
-			g.TranslateTransform(0.0f, (float)ClientSize.Height);
+			g.TranslateTransform(0.0f, ClientSize.Height);
 			g.RotateTransform(-90f);
 			this.PaintTitlebar(g);
 			this.PaintText(g);
@@ -171,7 +171,7 @@ namespace Zenvodor.Controls
 				g.FillRectangle(brush, ClientRectangle);
 			}
 			g.SmoothingMode = SmoothingMode.HighQuality;
-			g.TranslateTransform(0.0f, (float)ClientSize.Height);
+			g.TranslateTransform(0.0f, ClientSize.Height);
 			g.RotateTransform(-90f);
 			this.PaintText(g);
 		}
@@ -210,7 +210,7 @@ namespace Zenvodor.Controls
 			{
 				Rectangle bounds = ClientRectangle;
 				// Swaps width and height to match the rotated axes used for drawing.
-				RectangleF rectF = new RectangleF(bounds.Y, ClientRectangle.X, ClientSize.Height, (float)ClientSize.Width);
+				RectangleF rectF = new RectangleF(bounds.Y, ClientRectangle.X, ClientSize.Height, ClientSize.Width);
 				rectF.Inflate(-4f, -2f);
 				rectF.Offset(0f, 2f);
 

@@ -54,8 +54,7 @@ namespace Zenvodor.Controls
 			Control container2 = container as Control;
 			Rectangle displayRectangle = container2.DisplayRectangle;
 			Point location = displayRectangle.Location;
-			Padding margin = container2.Margin;
-			location.Offset(margin.Left, container2.Margin.Top);
+			location.Offset(container2.Margin.Left, container2.Margin.Top);
 
 			foreach (Control control2 in container2.Controls)
 			{
