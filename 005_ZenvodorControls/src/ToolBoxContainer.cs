@@ -241,7 +241,7 @@ namespace Zenvodor.Controls
 			base.Invalidate(this.activeSplitter);
 			// Drag distance in pixels: positive when dragged down. The child above grows by this
 			// and the child below shrinks by the same amount.
-			int num = this.activeSplitter.Y - this.startSplitter.Y;
+			int dragDistance = this.activeSplitter.Y - this.startSplitter.Y;
 			client = base.PointToClient(this.startSplitter.Location);
 			client.X += this.padding.Left;
 			// Probes just above the drag start, one splitter width plus the vertical padding up,
@@ -250,17 +250,17 @@ namespace Zenvodor.Controls
 			childAtPoint = base.GetChildAtPoint(client);
 			if (childAtPoint != null)
 			{
-				childAtPoint.Height += num;
+				childAtPoint.Height += dragDistance;
 			}
 			client = base.PointToClient(this.startSplitter.Location);
 			client.X += this.padding.Left;
 			// Probes below the drag start, where the child below the splitter still lies while
 			// layout is suspended, shifted down past the grown child above when dragged down.
-			client.Y += this.splitterWidth + Math.Max(num, 0) + this.padding.Vertical;
+			client.Y += this.splitterWidth + Math.Max(dragDistance, 0) + this.padding.Vertical;
 			childAtPoint = base.GetChildAtPoint(client);
 			if (childAtPoint != null)
 			{
-				childAtPoint.Height -= num;
+				childAtPoint.Height -= dragDistance;
 			}
 			this.mouseDown = false;
 			this.startSplitter = Rectangle.Empty;

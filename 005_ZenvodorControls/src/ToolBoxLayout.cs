@@ -25,21 +25,21 @@ namespace Zenvodor.Controls
 			Point location = displayRectangle.Location;
 			ToolBox box = null;
 
-			foreach (ToolBox box2 in ownerControl.Controls)
+			foreach (ToolBox child in ownerControl.Controls)
 			{
-				if (box2.Visible)
+				if (child.Visible)
 				{
-					box2.Location = location;
-					box2.Width = displayRectangle.Width;
+					child.Location = location;
+					child.Width = displayRectangle.Width;
 					// Compares Bottom with the display height, not its bottom edge, so top padding
 					// is not counted.
-					if ((!box2.Collapsed) && (box2.Bottom >= displayRectangle.Height))
+					if ((!child.Collapsed) && (child.Bottom >= displayRectangle.Height))
 					{
-						box2.Height -= box2.Bottom - displayRectangle.Height;
+						child.Height -= child.Bottom - displayRectangle.Height;
 					}
 					location.X = displayRectangle.X;
-					location.Y += box2.Height + ownerControl.SplitterWidth;
-					box = box2;
+					location.Y += child.Height + ownerControl.SplitterWidth;
+					box = child;
 				}
 			}
 
@@ -47,9 +47,9 @@ namespace Zenvodor.Controls
             {
                 // Walks back from the last visible box; collapsed boxes keep their height and
                 // their space is reserved beneath the expanded one that grows.
-                int val1 = ownerControl.Controls.GetChildIndex(box);
-                int num2 = 0;
-                for (int i = val1; i >= 0; i--)
+                int lastIndex = ownerControl.Controls.GetChildIndex(box);
+                int collapsedHeight = 0;
+                for (int i = lastIndex; i >= 0; i--)
                 {
                     box = ownerControl.Controls[i] as ToolBox;
                     // Hidden boxes take no space and are not grown.
@@ -57,17 +57,17 @@ namespace Zenvodor.Controls
                         continue;
                     if (box.Collapsed)
                     {
-                        num2 += box.Height + ownerControl.SplitterWidth;
+                        collapsedHeight += box.Height + ownerControl.SplitterWidth;
                         continue;
                     }
-                    if (box.Bottom >= (displayRectangle.Height - num2))
+                    if (box.Bottom >= (displayRectangle.Height - collapsedHeight))
                     {
                         break;
                     }
                     // Grows the nearest expanded box so that it plus the collapsed boxes below
                     // fill the rest. For example, height 200, Bottom 120 and one collapsed 20-high
                     // box with a 2 gap: 80 - 22 = 58 extra.
-                    box.Height += displayRectangle.Height - box.Bottom - num2;
+                    box.Height += displayRectangle.Height - box.Bottom - collapsedHeight;
                     break;
                 }
             }

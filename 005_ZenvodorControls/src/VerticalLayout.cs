@@ -51,30 +51,30 @@ namespace Zenvodor.Controls
 
 		public override bool Layout(object container, LayoutEventArgs layoutEventArgs)
 		{
-			Control container2 = container as Control;
-			Rectangle displayRectangle = container2.DisplayRectangle;
+			Control parent = container as Control;
+			Rectangle displayRectangle = parent.DisplayRectangle;
 			Point location = displayRectangle.Location;
-			location.Offset(container2.Margin.Left, container2.Margin.Top);
+			location.Offset(parent.Margin.Left, parent.Margin.Top);
 
-			foreach (Control control2 in container2.Controls)
+			foreach (Control ctl in parent.Controls)
 			{
-				if (control2.Visible || this.includeHidden)
+				if (ctl.Visible || this.includeHidden)
 				{
-					control2.Location = location;
-					control2.Width = displayRectangle.Width - container2.Margin.Horizontal;
+					ctl.Location = location;
+					ctl.Width = displayRectangle.Width - parent.Margin.Horizontal;
 					if (this.spacing >= 0)
 					{
-						location.Offset(0, control2.Height + this.spacing);
+						location.Offset(0, ctl.Height + this.spacing);
 					}
 					else
 					{
-						location.Offset(0, control2.Height + control2.Margin.Bottom);
+						location.Offset(0, ctl.Height + ctl.Margin.Bottom);
 					}
 				}
 			}
 			// Valid only after Layout has run; it is the bottom of the last placed child plus its
 			// gap and the container's bottom margin.
-			this.height = (location.Y + container2.Margin.Bottom);
+			this.height = (location.Y + parent.Margin.Bottom);
 			// Returning true asks the parent to lay out again, since the needed height may have
 			// changed.
 			return true;
