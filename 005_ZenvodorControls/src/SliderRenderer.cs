@@ -22,14 +22,14 @@ public static class SliderRenderer {
             // example, width 102 and 6 ticks gives (102 - 2) / 5 = 20, so ticks sit at X+0, 20,
             // 40, 60, 80 and 100. With one tick the divisor would be zero, which is why that case
             // is handled above.
-            var issues = (rect.Width - lineWidth) / (float)(numTicks - 1);
+            var spacing = (rect.Width - lineWidth) / (float)(numTicks - 1);
             // Ticks are drawn from last to first, counting numTicks down to zero. Zero or negative
             // counts draw nothing.
             while (numTicks > 0) {
-                var num = rect.X + ((numTicks - 1) * issues);
+                var x = rect.X + ((numTicks - 1) * spacing);
                 // Each position is rounded on its own, so fractional spacing does not build up
                 // error across the row.
-                ControlPaint.DrawBorder3D(g, new Rectangle((int)Math.Round(num), rect.Y, lineWidth, rect.Height), Border3DStyle.Etched, Border3DSide.Left);
+                ControlPaint.DrawBorder3D(g, new Rectangle((int)Math.Round(x), rect.Y, lineWidth, rect.Height), Border3DStyle.Etched, Border3DSide.Left);
                 numTicks--;
             }
         }
@@ -50,10 +50,10 @@ public static class SliderRenderer {
         else {
             // This is the vertical form of the spacing above: (height - 2) / (ticks - 1) puts the
             // last line flush with the bottom.
-            var num = (rect.Height - lineWidth) / (float)(numTicks - 1);
+            var spacing = (rect.Height - lineWidth) / (float)(numTicks - 1);
             while (numTicks > 0) {
-                var num2 = rect.Y + ((numTicks - 1) * num);
-                ControlPaint.DrawBorder3D(g, new Rectangle(rect.X, (int)Math.Round(num2), rect.Width, lineWidth), Border3DStyle.Etched, Border3DSide.Top);
+                var y = rect.Y + ((numTicks - 1) * spacing);
+                ControlPaint.DrawBorder3D(g, new Rectangle(rect.X, (int)Math.Round(y), rect.Width, lineWidth), Border3DStyle.Etched, Border3DSide.Top);
                 numTicks--;
             }
         }
@@ -101,21 +101,21 @@ public static class SliderRenderer {
         if (TrackBarRenderer.IsSupported)
                     TrackBarRenderer.DrawHorizontalThumb(g, rect, state);
         else {
-            var normal = ButtonState.Normal;
+            var buttonState = ButtonState.Normal;
             // Hot and Normal both map to a normal button. Only Disabled and Pressed change its
             // look.
             switch (state) {
                 case TrackBarThumbState.Disabled:
-                    normal = ButtonState.Inactive;
+                    buttonState = ButtonState.Inactive;
                     break;
                 case TrackBarThumbState.Pressed:
-                    normal = ButtonState.Pushed;
+                    buttonState = ButtonState.Pushed;
                     break;
             }
             // rect is a struct copy, so shrinking it here leaves the caller's rectangle unchanged.
             rect.Height -= 1;
             rect.Width -= 1;
-            ControlPaint.DrawButton(g, rect, normal);
+            ControlPaint.DrawButton(g, rect, buttonState);
         }
     }
 
@@ -123,18 +123,18 @@ public static class SliderRenderer {
         if (TrackBarRenderer.IsSupported)
                     TrackBarRenderer.DrawVerticalThumb(g, rect, state);
         else {
-            var normal = ButtonState.Normal;
+            var buttonState = ButtonState.Normal;
             switch (state) {
                 case TrackBarThumbState.Disabled:
-                    normal = ButtonState.Inactive;
+                    buttonState = ButtonState.Inactive;
                     break;
                 case TrackBarThumbState.Pressed:
-                    normal = ButtonState.Pushed;
+                    buttonState = ButtonState.Pushed;
                     break;
             }
             rect.Height -= 1;
             rect.Width -= 1;
-            ControlPaint.DrawButton(g, rect, normal);
+            ControlPaint.DrawButton(g, rect, buttonState);
         }
     }
 

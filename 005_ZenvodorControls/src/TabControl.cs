@@ -241,30 +241,30 @@ public class TabControl : System.Windows.Forms.TabControl {
         rect.Height -= 1;
         rect.Width -= 1;
         RectangleCorners corners;
-        RectangleCorners corners2;
+        RectangleCorners freeCorner;
         // The corners away from the strip are always rounded. In Normal size mode the tabs do not
         // fill the strip, so the free corner on the strip side is rounded as well.
         switch (Alignment) {
             case TabAlignment.Left:
                 corners = RectangleCorners.Right;
-                corners2 = RectangleCorners.BottomLeft;
+                freeCorner = RectangleCorners.BottomLeft;
                 break;
             case TabAlignment.Right:
                 corners = RectangleCorners.Left;
-                corners2 = RectangleCorners.BottomRight;
+                freeCorner = RectangleCorners.BottomRight;
                 break;
             case TabAlignment.Bottom:
                 corners = RectangleCorners.Top;
-                corners2 = RectangleCorners.BottomRight;
+                freeCorner = RectangleCorners.BottomRight;
                 break;
             default:
                 corners = RectangleCorners.Bottom;
-                corners2 = RectangleCorners.TopRight;
+                freeCorner = RectangleCorners.TopRight;
                 break;
         }
 
         if (SizeMode == TabSizeMode.Normal) {
-            corners |= corners2;
+            corners |= freeCorner;
         }
 
         g.SmoothingMode = SmoothingMode.HighQuality;
@@ -277,29 +277,29 @@ public class TabControl : System.Windows.Forms.TabControl {
             // This line, in the page colour, erases the frame under the selected tab so the tab
             // and page read as one shape.
             rect = GetTabRect(SelectedIndex);
-            Point point, point2;
+            Point start, end;
             switch (Alignment) {
                 default:
                     return;
                 case TabAlignment.Left:
-                    point = new Point(rect.Right, rect.Top - 1);
-                    point2 = new Point(rect.Right, rect.Bottom - 1);
+                    start = new Point(rect.Right, rect.Top - 1);
+                    end = new Point(rect.Right, rect.Bottom - 1);
                     break;
                 case TabAlignment.Right:
-                    point = new Point(rect.Left - 1, rect.Top - 1);
-                    point2 = new Point(rect.Left - 1, rect.Bottom - 1);
+                    start = new Point(rect.Left - 1, rect.Top - 1);
+                    end = new Point(rect.Left - 1, rect.Bottom - 1);
                     break;
                 case TabAlignment.Top:
-                    point = new Point(rect.Left - 1, rect.Bottom - 1);
-                    point2 = new Point(rect.Right - 1, rect.Bottom - 1);
+                    start = new Point(rect.Left - 1, rect.Bottom - 1);
+                    end = new Point(rect.Right - 1, rect.Bottom - 1);
                     break;
                 case TabAlignment.Bottom:
-                    point = new Point(rect.Left - 1, rect.Top - 1);
-                    point2 = new Point(rect.Right - 1, rect.Top - 1);
+                    start = new Point(rect.Left - 1, rect.Top - 1);
+                    end = new Point(rect.Right - 1, rect.Top - 1);
                     break;
             }
 
-            g.DrawLine(SystemPens.Control, point, point2);
+            g.DrawLine(SystemPens.Control, start, end);
         }
     }
 

@@ -41,58 +41,58 @@ public static class TabRenderer {
 
         // Triangle points are fixed pixel offsets from the centre, so the arrow keeps the same
         // size in any bounds.
-        var point = new Point(bounds.X + (bounds.Width / 2), bounds.Y + (bounds.Height / 2));
-        var array = new Point[3];
+        var center = new Point(bounds.X + (bounds.Width / 2), bounds.Y + (bounds.Height / 2));
+        var points = new Point[3];
         var brush = active ? SystemBrushes.ControlDarkDark : SystemBrushes.ControlDark;
         switch (type) {
             case TabArrow.Up:
-                array[0] = new Point(point.X, point.Y - 3);
-                array[1] = new Point(point.X + 5, point.Y + 2);
-                array[2] = new Point(point.X - 4, point.Y + 2);
+                points[0] = new Point(center.X, center.Y - 3);
+                points[1] = new Point(center.X + 5, center.Y + 2);
+                points[2] = new Point(center.X - 4, center.Y + 2);
                 break;
             case TabArrow.Down:
-                array[0] = new Point(point.X - 3, point.Y - 2);
-                array[1] = new Point(point.X + 4, point.Y - 2);
-                array[2] = new Point(point.X, point.Y + 2);
+                points[0] = new Point(center.X - 3, center.Y - 2);
+                points[1] = new Point(center.X + 4, center.Y - 2);
+                points[2] = new Point(center.X, center.Y + 2);
                 break;
             case TabArrow.Left:
-                array[0] = new Point(point.X + 2, point.Y - 4);
-                array[1] = new Point(point.X + 2, point.Y + 4);
-                array[2] = new Point(point.X - 2, point.Y);
+                points[0] = new Point(center.X + 2, center.Y - 4);
+                points[1] = new Point(center.X + 2, center.Y + 4);
+                points[2] = new Point(center.X - 2, center.Y);
                 break;
             case TabArrow.Right:
-                array[0] = new Point(point.X - 1, point.Y - 4);
-                array[1] = new Point(point.X - 1, point.Y + 4);
-                array[2] = new Point(point.X + 3, point.Y);
+                points[0] = new Point(center.X - 1, center.Y - 4);
+                points[1] = new Point(center.X - 1, center.Y + 4);
+                points[2] = new Point(center.X + 3, center.Y);
                 break;
         }
 
-        g.FillPolygon(brush, array);
+        g.FillPolygon(brush, points);
     }
 
     private static void DrawTabBackground(Graphics g, Rectangle bounds, TabState state, TabAlignment align) {
-        var controlDark = SystemColors.ControlDark;
-        var controlDarkDark = SystemColors.ControlDarkDark;
-        var color = SystemColors.ControlDarkDark;
-        var num = 3;
+        var startColor = SystemColors.ControlDark;
+        var endColor = SystemColors.ControlDarkDark;
+        var borderColor = SystemColors.ControlDarkDark;
+        var radius = 3;
         // Selected tabs get a lighter gradient and a larger corner radius (5 against 3). Hot
         // changes only the outline colour.
         switch (state) {
             case TabState.Disabled:
-                controlDark = SystemColors.Control;
-                controlDarkDark = SystemColors.ControlDark;
+                startColor = SystemColors.Control;
+                endColor = SystemColors.ControlDark;
                 break;
             case TabState.Selected:
-                controlDark = SystemColors.ControlLightLight;
-                controlDarkDark = SystemColors.Control;
-                num = 5;
+                startColor = SystemColors.ControlLightLight;
+                endColor = SystemColors.Control;
+                radius = 5;
                 break;
             case TabState.Hot:
-                color = Color.LightBlue;
+                borderColor = Color.LightBlue;
                 break;
         }
 
-        var color2 = Color.Empty;
+        var swap = Color.Empty;
         RectangleCorners corners;
         LinearGradientMode linearGradientMode;
         switch (align) {
@@ -105,16 +105,16 @@ public static class TabRenderer {
                 linearGradientMode = LinearGradientMode.Horizontal;
                 // For Right and Bottom the gradient ends are swapped, so the colour nearest the
                 // page matches Left and Top.
-                color2 = controlDark;
-                controlDark = controlDarkDark;
-                controlDarkDark = color2;
+                swap = startColor;
+                startColor = endColor;
+                endColor = swap;
                 break;
             case TabAlignment.Bottom:
                 corners = RectangleCorners.Bottom;
                 linearGradientMode = LinearGradientMode.Vertical;
-                color2 = controlDark;
-                controlDark = controlDarkDark;
-                controlDarkDark = color2;
+                swap = startColor;
+                startColor = endColor;
+                endColor = swap;
                 break;
             default:
                 corners = RectangleCorners.Top;
@@ -126,14 +126,14 @@ public static class TabRenderer {
         // was given.
         var smoothingMode = g.SmoothingMode;
         g.SmoothingMode = SmoothingMode.HighQuality;
-        using (var graphicsPath = RoundedRectangle.Create(bounds, num, corners)) {
+        using (var graphicsPath = RoundedRectangle.Create(bounds, radius, corners)) {
             // LinearGradientBrush throws on an empty rectangle, so bounds needs a nonzero width
             // and height.
-            using (var linearGradientBrush = new LinearGradientBrush(bounds, controlDark, controlDarkDark, linearGradientMode)) {
+            using (var linearGradientBrush = new LinearGradientBrush(bounds, startColor, endColor, linearGradientMode)) {
                 g.FillPath(linearGradientBrush, graphicsPath);
             }
 
-            using (var pen = new Pen(color)) {
+            using (var pen = new Pen(borderColor)) {
                 g.DrawPath(pen, graphicsPath);
             }
         }
