@@ -41,7 +41,7 @@ namespace Zenvodor.Controls.Design
 		/// The changing and changed notices around the add let the designer record the change for
 		/// undo and serialization.
 		/// </summary>
-		private object AddPageTransaction(IDesignerHost host, object param)
+		private object AddToolBoxTransaction(IDesignerHost host, object param)
 		{
 			ToolBox tbx = (ToolBox)host.CreateComponent(typeof(ToolBox));
 			// The indexer returns null if no property named Controls is found.
@@ -53,14 +53,14 @@ namespace Zenvodor.Controls.Design
 		}
 
 
-		private void AddPageHandler (object sender, EventArgs e)
+		private void AddToolBoxHandler (object sender, EventArgs e)
 		{
 			IDesignerHost host = (IDesignerHost)(GetService(typeof(IDesignerHost)));
 			// Without a designer host no component can be created, so the verb does nothing.
 			if (host == null) 
 				return;
 			// All steps run as one transaction, so undo removes the new ToolBox in one step.
-			DesignerTransactionUtility.DoInTransaction(host, "ToolBoxContainerAddToolBox",  new TransactionAwareParammedMethod(this.AddPageTransaction), null);
+			DesignerTransactionUtility.DoInTransaction(host, "ToolBoxContainerAddToolBox",  new TransactionAwareParammedMethod(this.AddToolBoxTransaction), null);
 		}
 
 		public override bool CanParent(Control control) 
@@ -77,7 +77,7 @@ namespace Zenvodor.Controls.Design
 				if (this.verbs == null) 
 				{
 					this.verbs = new DesignerVerbCollection ();
-					this.verbs.Add(new DesignerVerb("Add ToolBox", new EventHandler(this.AddPageHandler)));
+					this.verbs.Add(new DesignerVerb("Add ToolBox", new EventHandler(this.AddToolBoxHandler)));
 				}
 				return this.verbs;
 			}
