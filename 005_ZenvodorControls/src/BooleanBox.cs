@@ -429,18 +429,18 @@ namespace Zenvodor.Controls
 			using (Graphics g = CreateGraphics())
 			{
 				const TextFormatFlags flags = TextFormatFlags.VerticalCenter;
-				Size bs1 = TextRenderer.MeasureText(g, trueButton.Text, Font, ClientSize, flags);
-				Size bs2 = TextRenderer.MeasureText(g, falseButton.Text, Font, ClientSize, flags);
+				Size trueSize = TextRenderer.MeasureText(g, trueButton.Text, Font, ClientSize, flags);
+				Size falseSize = TextRenderer.MeasureText(g, falseButton.Text, Font, ClientSize, flags);
 				// Both captions share one height, at least the glyph height of 13, so they are
 				// vertically centred together.
-				int height = Math.Max(BooleanButton.Height, Math.Max(bs1.Height, bs2.Height));
-				bs1.Height = height; // make height the biggest one
-				bs2.Height = height;
+				int height = Math.Max(BooleanButton.Height, Math.Max(trueSize.Height, falseSize.Height));
+				trueSize.Height = height; // make height the biggest one
+				falseSize.Height = height;
 
 				// X is a placeholder here because SetX below overwrites it. These rects must be
 				// set before SetX, since Bounds reads their widths.
-				trueButton.TextRect = new Rectangle(0, (Height - bs1.Height) / 2, bs1.Width, bs1.Height);
-				falseButton.TextRect = new Rectangle(0, (Height - bs2.Height) / 2, bs2.Width, bs2.Height);
+				trueButton.TextRect = new Rectangle(0, (Height - trueSize.Height) / 2, trueSize.Width, trueSize.Height);
+				falseButton.TextRect = new Rectangle(0, (Height - falseSize.Height) / 2, falseSize.Width, falseSize.Height);
 			}
 
 			trueButton.ButtonRect = new Rectangle(0, (Height - BooleanButton.Height) / 2, BooleanButton.Width, BooleanButton.Height);
@@ -496,12 +496,12 @@ namespace Zenvodor.Controls
 		private void DrawButton(Graphics g, BooleanButton button)
 		{
 			const TextFormatFlags flags = TextFormatFlags.VerticalCenter;
-			Color TextColor = this.ForeColor;
+			Color textColor = this.ForeColor;
 
 			RadioButtonState state;
 			if (!this.Enabled)
 			{
-				TextColor = SystemColors.GrayText;
+				textColor = SystemColors.GrayText;
 				if (button.Checked)
 					state = RadioButtonState.CheckedDisabled;
 				else
@@ -530,7 +530,7 @@ namespace Zenvodor.Controls
 
 			ButtonRenderer.DrawRadioButton(g, button.ButtonRect, state);
 
-			TextRenderer.DrawText(g, button.Text, Font, button.TextRect, TextColor, flags);
+			TextRenderer.DrawText(g, button.Text, Font, button.TextRect, textColor, flags);
 		}
 
 		#endregion

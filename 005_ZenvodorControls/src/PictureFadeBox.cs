@@ -140,8 +140,8 @@ namespace Zenvodor.Controls
 			Image image = mImages[index];
 			ColorMatrix colorMatrix = new System.Drawing.Imaging.ColorMatrix();
 			colorMatrix.Matrix33 = opacity;
-			ImageAttributes imageAttributesIaatr = new ImageAttributes();
-			imageAttributesIaatr.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+			ImageAttributes imageAttributes = new ImageAttributes();
+			imageAttributes.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
 			int x = 0;
 			int y = 0;
@@ -171,8 +171,8 @@ namespace Zenvodor.Controls
 						new Rectangle(x, y, resizeWidth, resizeHeight),
 						0, 0, image.Width, image.Height,
 						GraphicsUnit.Pixel,
-						imageAttributesIaatr);
-			imageAttributesIaatr.Dispose();
+						imageAttributes);
+			imageAttributes.Dispose();
 		}
 
 		protected override void Dispose(bool disposing)

@@ -213,11 +213,11 @@ namespace Zenvodor.Controls
                     // 0.5 gives 10 px at (20, 20). The offsets take Width for both axes, so they
                     // rely on the control being square.
                     float d = 4.5f / circleSize;
-                    float i2 = Width / d;
-                    float x = (Width / 4.5f) - i2;
+                    float diameter = Width / d;
+                    float x = (Width / 4.5f) - diameter;
                     float x2 = (Width / 9.0f) + x;
                     float y2 = (Height / 9.0f) + x;
-                    e.Graphics.FillEllipse(brush, x2, y2, i2, i2);
+                    e.Graphics.FillEllipse(brush, x2, y2, diameter, diameter);
                     e.Graphics.RotateTransform(rotation);
                 }
             }

@@ -422,10 +422,10 @@ namespace Zenvodor.Controls
 
             public void Remove(object value)
             {
-                int num = this.InnerList.IndexOf(value);
-                if (num != -1)
+                int index = this.InnerList.IndexOf(value);
+                if (index != -1)
                 {
-                    this.RemoveAt(num);
+                    this.RemoveAt(index);
                 }
             }
 
@@ -531,11 +531,11 @@ namespace Zenvodor.Controls
             set
             {
                 if (mSelectedIndex != value) {
-                    int num = 0;
+                    int count = 0;
                     if (mItems != null) {
-                        num = mItems.Count;
+                        count = mItems.Count;
                     }
-                    if ((value < -1) || (value >= num)) {
+                    if ((value < -1) || (value >= count)) {
                         throw new ArgumentOutOfRangeException("SelectedIndex");
                     }
                     // Button bounds are checked separately because the button list may lag behind
@@ -569,19 +569,19 @@ namespace Zenvodor.Controls
 			}
 			set 
             {
-				int num = -1;
+				int index = -1;
 				if (mItems != null) 
                 {
 					// A null value clears the selection; an item not in the list leaves the
 					// selection unchanged.
 					if (value != null) 
-						num = this.mItems.IndexOf(value);
+						index = this.mItems.IndexOf(value);
 					else 
                         SelectedIndex = -1;
 				}
-				if (num != -1) 
+				if (index != -1) 
                 {
-					SelectedIndex = num;
+					SelectedIndex = index;
 				}
 			}
 		}

@@ -628,7 +628,7 @@ namespace Zenvodor.Controls
 			// Key messages other than key-down are reported as handled without being passed to the
 			// base class.
 			bool handled	= true;
-			Decimal temp	= value;
+			Decimal oldValue	= value;
 
 			// If the key is being pressed down
 			if ((msg.Msg == NativeMethods.WM_KEYDOWN ||
@@ -662,7 +662,7 @@ namespace Zenvodor.Controls
 				}
 			}
 
-			if (temp != value)
+			if (oldValue != value)
 				OnScroll();
 			return handled;
 		}
@@ -675,7 +675,7 @@ namespace Zenvodor.Controls
 		{
 			base.OnMouseWheel (e);
 
-			Decimal temp = value;
+			Decimal oldValue = value;
 
 			// Increment
 			if (e.Delta > 0)
@@ -683,7 +683,7 @@ namespace Zenvodor.Controls
 			else
 				Decrement(step * 3);
 
-			if (temp != value)
+			if (oldValue != value)
 				OnScroll();
 		}
 
@@ -801,14 +801,14 @@ namespace Zenvodor.Controls
 						break;
 				}
 
-				Decimal temp = this.value;
+				Decimal oldValue = this.value;
 
 				// The field is written directly here, bypassing the Value setter's clamping and
 				// its equality check. The clicked value therefore depends on the end cases above
 				// to stay within the range.
 				this.value = minimum + newValue;
 
-				if (temp != this.value)
+				if (oldValue != this.value)
 				{
 					OnScroll();
 					OnValueChanged();	// fire value changed event
@@ -830,7 +830,7 @@ namespace Zenvodor.Controls
 			leftButtonDown = false;
 			Capture = false;
 
-			Decimal temp = value;
+			Decimal oldValue = value;
 
 			// A min or max button fires only if the press began on it and the release is still
 			// inside it. Dragging off the button cancels the action.
@@ -849,7 +849,7 @@ namespace Zenvodor.Controls
 				Value = maximum;
 			}
 
-			if (temp != value)
+			if (oldValue != value)
 				OnScroll();
 		}
 
@@ -923,13 +923,13 @@ namespace Zenvodor.Controls
 					}
 					finally
 					{
-						Decimal temp = value;
+						Decimal oldValue = value;
 
 						// Like a click, the drag writes the field directly, so Scroll and
 						// ValueChanged fire only when the computed value actually differs.
 						value = minimum + newValue;
 
-						if (temp != value)
+						if (oldValue != value)
 						{
 							OnScroll();
 							OnValueChanged();	// fire value changed event
@@ -1365,7 +1365,7 @@ namespace Zenvodor.Controls
 			private Rectangle bounds = Rectangle.Empty;
 			private Rectangle ticks = Rectangle.Empty;
 			private Rectangle bar = Rectangle.Empty;
-			private Rectangle tracker = Rectangle.Empty;
+			private Rectangle button = Rectangle.Empty;
 
 			/// <summary>
 			/// Thumb size in pixels. Width is the thumb's extent along the track in both
@@ -1394,8 +1394,8 @@ namespace Zenvodor.Controls
 
 			public Rectangle Button
 			{
-				get { return tracker; }
-				set { tracker = value; }
+				get { return button; }
+				set { button = value; }
 			}
 		}
 

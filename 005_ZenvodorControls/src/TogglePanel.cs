@@ -10,7 +10,7 @@ namespace Zenvodor.Controls
     [Designer(typeof(TogglePanelDesigner), typeof(IDesigner))]
     public class TogglePanel : Control, INotifyPropertyChanged
     {
-        private PropertyChangedEventHandler p = null;
+        private PropertyChangedEventHandler propertyChanged = null;
         private bool collapsed = true;
         private TabAlignment alignment = TabAlignment.Bottom;
 
@@ -97,13 +97,13 @@ namespace Zenvodor.Controls
 
         public event PropertyChangedEventHandler PropertyChanged
         {
-            add { p += value; }
-            remove { p -= value; }
+            add { propertyChanged += value; }
+            remove { propertyChanged -= value; }
         }
 
         protected virtual void OnPropertyChanged(PropertyChangedEventArgs e)
         {
-            if (p != null) p(this, e);
+            if (propertyChanged != null) propertyChanged(this, e);
         }
 
         #endregion
