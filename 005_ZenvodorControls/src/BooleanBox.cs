@@ -265,8 +265,7 @@ namespace Zenvodor.Controls
 		[Browsable(false)]
 		public int TextBaseline
 		{
-			// The first 2 matches TextPadding and takes back the inflation applied in the TextRect
-			// setter.
+			// TextPadding takes back the inflation applied in the TextRect setter.
 			get { return trueButton.TextRect.Bottom - BooleanButton.TextPadding - 1; }
 		}
 
