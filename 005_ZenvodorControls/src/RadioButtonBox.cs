@@ -989,7 +989,6 @@ namespace Zenvodor.Controls
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // 0x100 and 0x104 are the Windows key-down and system-key-down messages.
             if (msg.Msg == NativeMethods.WM_KEYDOWN || msg.Msg == NativeMethods.WM_SYSKEYDOWN)
             {
                 switch (keyData)
