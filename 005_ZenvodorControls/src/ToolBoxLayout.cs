@@ -46,7 +46,8 @@ namespace Zenvodor.Controls
             if ((box != null) && ownerControl.FillLast)
             {
                 // Walks back from the last visible box; collapsed boxes keep their height and
-                // their space is reserved beneath the expanded one that grows.
+                // their space is reserved beneath the expanded one that grows, and they move
+                // down by as much as it grew.
                 int lastIndex = ownerControl.Controls.GetChildIndex(box);
                 int collapsedHeight = 0;
                 for (int i = lastIndex; i >= 0; i--)
@@ -67,7 +68,13 @@ namespace Zenvodor.Controls
                     // Grows the nearest expanded box so that it plus the collapsed boxes below
                     // fill the rest. For example, height 200, Bottom 120 and one collapsed 20-high
                     // box with a 2 gap: 80 - 22 = 58 extra.
-                    box.Height += displayRectangle.Height - box.Bottom - collapsedHeight;
+                    int growth = displayRectangle.Height - box.Bottom - collapsedHeight;
+                    box.Height += growth;
+                    for (int j = i + 1; j <= lastIndex; j++)
+                    {
+                        if (ownerControl.Controls[j].Visible)
+                            ownerControl.Controls[j].Top += growth;
+                    }
                     break;
                 }
             }

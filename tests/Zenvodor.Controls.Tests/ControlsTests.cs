@@ -312,6 +312,7 @@ namespace Zenvodor.Controls.Tests
          container.Controls.AddRange(new Control[] { first, hidden, last });
          Assert.Equal(50, hidden.Height);
          Assert.Equal(container.DisplayRectangle.Height, first.Bottom + container.SplitterWidth + last.Height);
+         Assert.Equal(first.Bottom + container.SplitterWidth, last.Top);
       }
 
       [Fact]
